@@ -790,6 +790,7 @@ namespace DRADELORSendMultiPen
             Ini.Settings.SetValue("Sound", SoundItem.Checked);
             Ini.Settings.SetValue("Automatic", cbAutoSingle.Checked);
             Ini.Settings.SetValue("TimeOut", TimeOut);
+            Ini.Settings.SetValue("EndChar", EndChar);
         }
 
         //***********************************************************************
