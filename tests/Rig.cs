@@ -33,7 +33,7 @@ namespace MultiPen.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Run, "registry"));
             Environment.SetEnvironmentVariable("WINMM_LOG", Path.Combine(Run, "sound.log"));
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", Path.Combine(Run, "open.log"));
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "desktop") + ":" + Environment.GetEnvironmentVariable("PATH"));
             Environment.CurrentDirectory = Run;
             StartReader("COM5", "usb", "pen");
             StartReader("COM6", "bt", "pen");
@@ -64,6 +64,8 @@ namespace MultiPen.Tests
             foreach (Process p in sims)
                 if (!p.HasExited) p.Kill();
             sims.Clear();
+            Environment.CurrentDirectory = Path.GetTempPath();
+            Directory.Delete(Run, true);
         }
 
         static bool ShowPrefix(object[] __args, ref DialogResult __result)
