@@ -52,18 +52,30 @@ namespace MultiPen.Tests
             string sim = Path.Combine(Root, "stubs", "PenSim", "bin", "Debug", "net48", "PenSim.exe");
             string link = Path.Combine(Run, port);
             File.Delete(link);
-            var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " exec:\"mono " + sim + " " + port + " " + kind + " " + mode + "\"") { UseShellExecute = false });
+            var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " exec:\"mono " + sim + " " + port + " " + kind + " " + mode + "\"") { UseShellExecute = false, RedirectStandardError = true });
             sims.Add(socat);
-            string comm = Path.Combine(Run, "registry", "LocalMachine", "hardware", "devicemap", "serialcomm", "values.xml");
-            for (int i = 0; i < 100 && !(File.Exists(link) && File.Exists(comm) && File.ReadAllText(comm).Contains(port)); i++)
-                Thread.Sleep(100);
+            // The reader says so once its port is registered and held open.
+            Assert.Contains("ready", socat.StandardError.ReadLine());
+        }
+
+        /// <summary>Fresh readers with the state they start with (such as the NFC tag's URI).</summary>
+        public static void RestartReaders()
+        {
+            StopReaders();
+            StartReader("COM5", "usb", "pen");
+            StartReader("COM6", "bt", "pen");
+        }
+
+        static void StopReaders()
+        {
+            foreach (Process p in sims)
+                if (!p.HasExited) { p.Kill(); p.WaitForExit(); }
+            sims.Clear();
         }
 
         public void Dispose()
         {
-            foreach (Process p in sims)
-                if (!p.HasExited) p.Kill();
-            sims.Clear();
+            StopReaders();
             Environment.CurrentDirectory = Path.GetTempPath();
             Directory.Delete(Run, true);
         }

@@ -32,6 +32,7 @@ namespace PenSim
             // Keeps the terminal's other side open, so a program closing the port does not end socat.
             FileStream hold = null;
             try { hold = new FileStream(port, FileMode.Open, FileAccess.ReadWrite); } catch (Exception) { }
+            Console.Error.WriteLine("PenSim " + port + " (" + mode + ") ready");
 
             Stream input = Console.OpenStandardInput();
             Stream output = Console.OpenStandardOutput();

@@ -718,7 +718,7 @@ namespace TorviTec
             {
                 try
                 {
-                    PlaySound(AppDir + "\\Laser.wav", 0, PlaySoundFlags.SND_ASYNC);
+                    PlaySound(AppDir + "\\Laser.wav", IntPtr.Zero, PlaySoundFlags.AsyncPlay);
                 }
                 catch (Exception ex)
                 {
@@ -756,10 +756,8 @@ namespace TorviTec
                     counterData++;
                     nfcString = tmpNFCCommand.Substring(start, 8);
                     start = start + 8;
-                    // The block number is formatted in decimal with at least two digits, while the
-                    // Read NFC case formats its block count in hex.
-                    InfoAdd1("tw " + (MyTmpNFCBlock + i - 1).ToString("D2") + " 01 " + nfcString);
-                    if (SendFString_COM("tw " + (MyTmpNFCBlock + i - 1).ToString("D2") + " 01 " + nfcString, true, 100, true))
+                    InfoAdd1("tw " + (MyTmpNFCBlock + i - 1).ToString("X2") + " 01 " + nfcString);
+                    if (SendFString_COM("tw " + (MyTmpNFCBlock + i - 1).ToString("X2") + " 01 " + nfcString, true, 100, true))
                     {
                         InfoAdd1("=OK");
                     }
