@@ -12,7 +12,8 @@ using Xunit;
 namespace MultiPen.Tests
 {
     /// <summary>
-    /// The simulated pen behind socat as COM5 (USB) and COM6 (Bluetooth) in a run folder of the
+    /// The simulated pen behind socat as COM5 (USB) and COM6 (Bluetooth), the LF reader as COM7 and
+    /// the HF reader as COM8 (and, with no tag in its field, COM10) in a run folder of the
     /// tests' own, with the serial host's patches applied in this process. Message boxes, modal
     /// dialogs and SendKeys are answered here instead of by a person.
     /// </summary>
@@ -35,8 +36,7 @@ namespace MultiPen.Tests
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", Path.Combine(Run, "open.log"));
             Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs", "desktop") + ":" + Environment.GetEnvironmentVariable("PATH"));
             Environment.CurrentDirectory = Run;
-            StartReader("COM5", "usb", "pen");
-            StartReader("COM6", "bt", "pen");
+            RestartReaders();
             SerialHost.Patches.Apply();
             var harmony = new Harmony("multipen.tests");
             foreach (MethodInfo show in typeof(MessageBox).GetMethods().Where(m => m.Name == "Show"))
@@ -47,12 +47,14 @@ namespace MultiPen.Tests
             harmony.Patch(AccessTools.Method(typeof(SendKeys), "Send"), prefix: new HarmonyMethod(typeof(Rig), nameof(SendKeysPrefix)));
         }
 
-        public static void StartReader(string port, string kind, string mode)
+        public static void StartReader(string port, string kind, string mode, string field = null)
         {
             string sim = Path.Combine(Root, "stubs", "PenSim", "bin", "Debug", "net48", "PenSim.exe");
             string link = Path.Combine(Run, port);
             File.Delete(link);
-            var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " exec:\"mono " + sim + " " + port + " " + kind + " " + mode + "\"") { UseShellExecute = false, RedirectStandardError = true });
+            var start = new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " exec:\"mono " + sim + " " + port + " " + kind + " " + mode + "\"") { UseShellExecute = false, RedirectStandardError = true };
+            if (field != null) start.EnvironmentVariables["PEN_TAG_TYPE"] = field;
+            var socat = Process.Start(start);
             sims.Add(socat);
             // The reader says so once its port is registered and held open.
             Assert.Contains("ready", socat.StandardError.ReadLine());
@@ -64,6 +66,9 @@ namespace MultiPen.Tests
             StopReaders();
             StartReader("COM5", "usb", "pen");
             StartReader("COM6", "bt", "pen");
+            StartReader("COM7", "usb", "lf", "1,2,3,4,5,6,7,8");
+            StartReader("COM8", "usb", "hf", "iso,mif");
+            StartReader("COM10", "usb", "hf", "none");
         }
 
         static void StopReaders()

@@ -348,7 +348,7 @@ namespace BT_LF
 
             if (RecBuff.Length > 0)
             {
-               SetReaderText("<", scanline);
+               SetReaderText("<", RecBuff);
                 // Raw mode is tested before the error checks, so the first non-empty reply is
                 // stored unchanged, whatever it holds.
                 if (TLMCommand == 99)
@@ -467,9 +467,9 @@ namespace BT_LF
                         pos = RecBuff.IndexOf(" ") + 1;
                         if (RecBuff.Length >= 10)
                         {
-                            s = RecBuff.Substring(1, 8);
-                            // Accepts the reply only when its characters 1 to 8 equal one of the
-                            // two values captured from the h2ap reply.
+                            s = RecBuff.Substring(pos, 8);
+                            // Accepts the reply only when the 8 characters after its first space
+                            // equal one of the two values captured from the h2ap reply.
                             if ((s == Hitag2UID) || (s == Hitag2UID1))
                             {
                                 fTagString = s;
@@ -495,7 +495,7 @@ namespace BT_LF
                     {
                         DelayTimer.Enabled = false;
                         pos = RecBuff.IndexOf(" ") + 1;
-                        Hitag2UID = RecBuff.Substring(1, 8);
+                        Hitag2UID = RecBuff.Substring(pos, 8);
                         fTagString = Hitag2UID.Trim();
                         fIsTagSelect = true;
                         SetTransponderInfo(fTagType, fTagString);
@@ -1276,7 +1276,6 @@ namespace BT_LF
                     if (SendTagString("hv", false))
                     {
                         //hier könnte auch UID zurückgegeben werden
-                        fTagString = scanline;
                         if (!string.IsNullOrEmpty(fTagString))
                         {
                             HitagUID = fTagString.Trim();
@@ -1329,8 +1328,7 @@ namespace BT_LF
                     //"+ " + UID + " " + Random Challenge (für nächsten Schritt benötigt)
                     //"+ " + "01137DEF" + " " + "2674A267" (für reader 01137DEF ist seine UID, 2674A267 ist die random challenge für’s authen)
                     {
-                        fTagString = scanline;
-                        if (!string.IsNullOrEmpty(fTagString) & fTagString.IndexOf("+") > 0)
+                        if (!string.IsNullOrEmpty(fTagString) & fTagString.IndexOf("+") >= 0)
                         {
                             if(fTagString.Length >= 10)
                             {
@@ -1379,7 +1377,6 @@ namespace BT_LF
                     // under command 7. Otherwise the login reply is returned unchanged.
                     if (SendTagString("tl 0x" + TitanPassword, false)) //TITAN/EM 4450/EM 4550 reader soll sich auf Tag einstellen
                     {
-                        fTagString = scanline;
                         if (fTagString.IndexOf("+") >= 0)
                         {
                             TLMCommand = 7;                           
