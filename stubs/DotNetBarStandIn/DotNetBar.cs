@@ -24,6 +24,7 @@ namespace DevComponents.DotNetBar
     {
         public CheckBoxItem() : base(new CheckBox { AutoSize = true })
         {
+            ControlAlign = System.Drawing.ContentAlignment.MiddleLeft;
             Control.Click += (sender, e) => OnClick(e);
             Control.TextChanged += (sender, e) => Control.Size = Control.GetPreferredSize(System.Drawing.Size.Empty);
         }
