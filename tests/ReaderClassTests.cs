@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Ports;
 using System.Linq;
 using Xunit;
 
@@ -28,7 +27,7 @@ namespace MultiPen.Tests
             Assert.Equal("LF Reader V2.1\0", reader.GetVersion());
             Assert.Equal("LF Reader V2.1\r", reader.SendDataToReader("sv", false));
             Assert.Equal(new[] { ">sv", "<LF Reader V2.1\r", ">sv", "<LF Reader V2.1\r" }, log);
-            Assert.Equal(string.Concat(SerialPort.GetPortNames().Select(p => p + "\r")), reader.GetComports());
+            Assert.Equal(new[] { "", "COM10", "COM5", "COM6", "COM7", "COM8" }, reader.GetComports().Split('\r').OrderBy(p => p, StringComparer.Ordinal));
             reader.Active = false;
             Assert.False(reader.Active);
             Assert.Equal("", reader.GetVersion());

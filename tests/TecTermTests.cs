@@ -74,7 +74,7 @@ namespace MultiPen.Tests
             try
             {
                 Priv.Call(form, "btComport_Click", null, EventArgs.Empty);
-                Assert.Equal(string.Concat(SerialPort.GetPortNames().Select(p => p + "\r")), Rig.Messages.Last());
+                Assert.Equal(new[] { "", "COM10", "COM5", "COM6", "COM7", "COM8" }, Rig.Messages.Last().Split('\r').OrderBy(p => p, StringComparer.Ordinal));
             }
             finally { Stop(form); }
         }

@@ -28,7 +28,7 @@ public class frmConfig : Form
         cbParity.Items.AddRange(new object[] { Parity.None, Parity.Odd, Parity.Even, Parity.Mark, Parity.Space });
         cbStopBits.Items.AddRange(new object[] { StopBits.One, StopBits.OnePointFive, StopBits.Two });
         cbHandshake.Items.AddRange(new object[] { Handshake.None, Handshake.XOnXOff, Handshake.RequestToSend, Handshake.RequestToSendXOnXOff });
-        AddRow(0, "Baud rate", "cbBaudRate", cbBaudRate, ComboBoxStyle.DropDown);
+        AddRow(0, "Baud rate", "cbBaudRate", cbBaudRate, ComboBoxStyle.DropDownList);
         AddRow(1, "Data bits", "cbDataBits", cbDataBits, ComboBoxStyle.DropDownList);
         AddRow(2, "Parity", "cbParity", cbParity, ComboBoxStyle.DropDownList);
         AddRow(3, "Stop bits", "cbStopBits", cbStopBits, ComboBoxStyle.DropDownList);

@@ -20,7 +20,7 @@ public class frmInput : Form
 
         Controls.Add(new Label { Text = "ms", Location = new System.Drawing.Point(140, 14), AutoSize = true });
         spCommandDelay.Name = "spCommandDelay";
-        spCommandDelay.Minimum = 0;
+        spCommandDelay.Minimum = 1;
         spCommandDelay.Maximum = 60000;
         spCommandDelay.Increment = 100;
         spCommandDelay.Location = new System.Drawing.Point(10, 10);

@@ -1,17 +1,19 @@
 // Stand-in for the Windows serial driver and program host. Mono's SerialPort never raises
-// DataReceived and its Open fails on a pseudo terminal (the modem-line ioctls), Mono takes
-// Application.ExecutablePath from the command line, and its shell execute finds no opener. This
-// launcher runs a program's exe in an AppDomain whose base is the program folder, after patching
-// those spots with Harmony.
+// DataReceived, its Open fails on a pseudo terminal (the modem-line ioctls) and its GetPortNames
+// lists /dev/ttyS*, Mono takes Application.ExecutablePath from the command line, its shell execute
+// finds no opener and its SendKeys reaches only its own windows. This launcher runs a program's exe
+// in an AppDomain whose base is the program folder, after patching those spots with Harmony.
 // Usage: SerialHost.exe <program.exe> [arguments]
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using HarmonyLib;
+using Microsoft.Win32;
 
 namespace SerialHost
 {
@@ -33,6 +35,34 @@ namespace SerialHost
             harmony.Patch(AccessTools.Method(stream, "GetSignals"), finalizer: swallow);
             harmony.Patch(AccessTools.PropertyGetter(typeof(Application), "ExecutablePath"), postfix: new HarmonyMethod(typeof(Patches), nameof(ProgramPath)));
             harmony.Patch(AccessTools.Method(typeof(Process), "StartWithShellExecuteEx"), prefix: new HarmonyMethod(typeof(Patches), nameof(ShellExecute)));
+            harmony.Patch(AccessTools.Method(typeof(SerialPort), "GetPortNames"), prefix: new HarmonyMethod(typeof(Patches), nameof(PortNames)));
+        }
+
+        /// <summary>Hands SendKeys.Send's keys to the focused window of the desktop, as Windows does.</summary>
+        public static void TypeToDesktop()
+        {
+            new Harmony("multipen.serialhost.keys").Patch(AccessTools.Method(typeof(SendKeys), "Send"), prefix: new HarmonyMethod(typeof(Patches), nameof(TypeKeys)));
+        }
+
+        /// <summary>Answers the port names from the values of HKLM\HARDWARE\DEVICEMAP\SERIALCOMM, as Windows does.</summary>
+        static bool PortNames(ref string[] __result)
+        {
+            using (RegistryKey comm = Registry.LocalMachine.OpenSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM"))
+                __result = comm == null ? new string[0] : Array.ConvertAll(comm.GetValueNames(), name => (string)comm.GetValue(name));
+            return false;
+        }
+
+        /// <summary>Types the text through xdotool, '\r' as Return and '\t' as Tab.</summary>
+        static bool TypeKeys(string keys)
+        {
+            foreach (string part in Regex.Split(keys, "([\r\t])"))
+            {
+                if (part.Length == 0) continue;
+                string args = part == "\r" ? "key Return" : part == "\t" ? "key Tab" : "type -- \"" + part.Replace("\"", "\\\"") + "\"";
+                using (Process xdotool = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+                    xdotool.WaitForExit();
+            }
+            return false;
         }
 
         /// <summary>Hands a document or address to the desktop's opener, as the Windows shell does.</summary>
@@ -107,6 +137,7 @@ namespace SerialHost
             };
             Patches.ExecutablePath = exe;
             Patches.Apply();
+            Patches.TypeToDesktop();
             return AppDomain.CurrentDomain.ExecuteAssembly(exe, args);
         }
     }

@@ -389,7 +389,7 @@ namespace TorviTec
             this.gPanelConfiguration.Controls.Add(this.buttonX1);
             this.gPanelConfiguration.Location = new System.Drawing.Point(8, 120);
             this.gPanelConfiguration.Name = "gPanelConfiguration";
-            this.gPanelConfiguration.Size = new System.Drawing.Size(704, 410);
+            this.gPanelConfiguration.Size = new System.Drawing.Size(899, 410);
             this.gPanelConfiguration.TabStop = false;
             this.gPanelConfiguration.Text = "Configuration";
             // 
@@ -411,7 +411,7 @@ namespace TorviTec
             this.txtBluetoothName,
             this.btBluetoothName});
             this.explorerBar1.Name = "explorerBar1";
-            this.explorerBar1.Size = new System.Drawing.Size(150, 390);
+            this.explorerBar1.Size = new System.Drawing.Size(235, 390);
             // 
             // Echo
             // 
@@ -475,7 +475,7 @@ namespace TorviTec
             this.cbEnter,
             this.btLowLevelCommand});
             this.explorerBar3.Name = "explorerBar3";
-            this.explorerBar3.Size = new System.Drawing.Size(150, 390);
+            this.explorerBar3.Size = new System.Drawing.Size(205, 390);
             // 
             // Tag info
             // 
@@ -518,7 +518,7 @@ namespace TorviTec
             this.btActiveReader,
             this.btCheckReaderConfig});
             this.explorerBar4.Name = "explorerBar4";
-            this.explorerBar4.Size = new System.Drawing.Size(130, 390);
+            this.explorerBar4.Size = new System.Drawing.Size(185, 390);
             // 
             // Active reader
             // 
@@ -542,13 +542,13 @@ namespace TorviTec
             // InfoBox2
             // 
             this.InfoBox2.HorizontalScrollbar = true;
-            this.InfoBox2.Location = new System.Drawing.Point(440, 20);
+            this.InfoBox2.Location = new System.Drawing.Point(635, 20);
             this.InfoBox2.Name = "InfoBox2";
             this.InfoBox2.Size = new System.Drawing.Size(256, 350);
             // 
             // btCloseConfig
             // 
-            this.btCloseConfig.Location = new System.Drawing.Point(440, 376);
+            this.btCloseConfig.Location = new System.Drawing.Point(635, 376);
             this.btCloseConfig.Name = "btCloseConfig";
             this.btCloseConfig.Size = new System.Drawing.Size(150, 26);
             this.btCloseConfig.Text = "Close Configuration";
@@ -556,7 +556,7 @@ namespace TorviTec
             // 
             // buttonX1
             // 
-            this.buttonX1.Location = new System.Drawing.Point(596, 376);
+            this.buttonX1.Location = new System.Drawing.Point(791, 376);
             this.buttonX1.Name = "buttonX1";
             this.buttonX1.Size = new System.Drawing.Size(100, 26);
             this.buttonX1.Text = "Clear List";
@@ -601,7 +601,7 @@ namespace TorviTec
             // 
             // frmMain
             // 
-            this.ClientSize = new System.Drawing.Size(720, 562);
+            this.ClientSize = new System.Drawing.Size(915, 562);
             this.Controls.Add(this.gPanelConfiguration);
             this.Controls.Add(this.gPanelInformation);
             this.Controls.Add(this.groupPanel1);
