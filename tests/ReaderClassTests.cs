@@ -24,7 +24,7 @@ namespace MultiPen.Tests
             reader.TLMData += (sender, direction, data) => log.Add(direction + data);
             Assert.True(reader.Active);
             Assert.Equal("BT_LF V1.6", reader.DLLVersion);
-            Assert.Equal("LF Reader V2.1\0", reader.GetVersion());
+            Assert.Equal("LF Reader V2.1", reader.GetVersion());
             Assert.Equal("LF Reader V2.1\r", reader.SendDataToReader("sv", false));
             Assert.Equal(new[] { ">sv", "<LF Reader V2.1\r", ">sv", "<LF Reader V2.1\r" }, log);
             Assert.Equal(new[] { "", "COM10", "COM5", "COM6", "COM7", "COM8" }, reader.GetComports().Split('\r').OrderBy(p => p, StringComparer.Ordinal));
@@ -46,7 +46,7 @@ namespace MultiPen.Tests
             reader.TLMTransponder += (sender, type, number) => events.Add(type + ":" + number);
             var expected = new Dictionary<int, string>
             {
-                { 1, "405C1600" }, { 2, "0003E80123456789" }, { 3, "00148040" }, { 4, " 000050DC6F250042" },
+                { 1, "405C1600" }, { 2, "0003E80123456789" }, { 3, "00148040" }, { 4, "r000050DC6F250042" },
                 { 5, "01137DEF" }, { 55, "01137DEF" }, { 6, "600D4305" }, { 7, "4550ABCD" }, { 8, "4A5B6C7D8E" },
             };
             foreach (var tag in expected)
@@ -57,6 +57,7 @@ namespace MultiPen.Tests
                 Assert.Equal(tag.Key, reader.GetLastTransponderTyp);
             }
             Assert.Equal("D899", reader.HDXCRC);
+            Assert.Matches("^[0-9A-F]{8}$", Priv.Get<string>(reader, "Hitag2UID1"));
             Assert.True(reader.CheckTransponderTyp());
             Assert.Equal(1, reader.GetLastTransponderTyp);
             reader.Active = false;
@@ -91,7 +92,7 @@ namespace MultiPen.Tests
                 Assert.Equal("CAFE000" + type, reader.ReadTagData(type, "5"));
             }
             reader.SelectTag(4);
-            Assert.Equal("+ w0123456789ABCDEF 590F\r", reader.WriteTagData(4, "3", "0123456789ABCDEF"));
+            Assert.Equal("+ w 0123456789ABCDEF590F\r", reader.WriteTagData(4, "3", "0123456789ABCDEF"));
             reader.HDXCRC = "";
             Assert.Equal("0123456789ABCDEF", reader.ReadTagData(4, "3"));
             Assert.Equal("590F", reader.HDXCRC);
@@ -122,7 +123,11 @@ namespace MultiPen.Tests
         {
             var reader = Open();
             Assert.Equal("", reader.ChangeHitag2Password("4D494B5", "4D494B52"));
-            Assert.Equal("+\r", reader.ChangeHitag2Password("4D494B52", "4D494B52"));
+            Assert.Equal("+\r", reader.ChangeHitag2Password("4D494B52", "11111111"));
+            Assert.Equal("11111111", reader.Hitag2Password);
+            Assert.Equal("01137DEF", reader.SelectTag(5));
+            Assert.Equal("- 1", reader.ChangeHitag2Password("4D494B52", "22222222"));
+            Assert.Equal("+\r", reader.ChangeHitag2Password("11111111", "4D494B52"));
             Assert.Equal("", reader.ChangeTitanPassword("0000000", "12345678"));
             Assert.Equal("+\r", reader.ChangeTitanPassword("00000000", "12345678"));
             Assert.Equal("- 3\r", reader.SelectTag(7));

@@ -102,14 +102,14 @@ namespace PenSim
                     case "vr0": return Read("6", "+ ", "0");
                     case "vr": return Read("6", "+ ", a[1]);
                     case "vw": return Write("6", a[1], Hex(a[2]), 8);
-                    case "xmr": return "+ r" + blocks["4"][1] + " " + Crc(blocks["4"][1]);
+                    case "xmr": return "+ r " + blocks["4"][1] + Crc(blocks["4"][1]);
                     case "xmg":
                         string page = Read("4", "", a[1]);
-                        return page == null ? null : "+ m" + page + " " + Crc(page);
+                        return page == null ? null : "+ m " + page + Crc(page);
                     case "xmp":
                         if (Hex(a[3]) != Crc(Hex(a[2]))) return "- 4";
                         string written = Write("4", a[1], Hex(a[2]), 16);
-                        return written == "+" ? "+ w" + Hex(a[2]) + " " + Crc(Hex(a[2])) : written;
+                        return written == "+" ? "+ w " + Hex(a[2]) + Crc(Hex(a[2])) : written;
                     case "h2y": return "+ " + blocks["5"][0];
                     case "h2ap":
                         hitag2Login = Hex(a[1]) == blocks["5"][1];

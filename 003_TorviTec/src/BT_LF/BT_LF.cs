@@ -59,6 +59,14 @@ namespace BT_LF
         {
             this.DeInit();
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && SerialPort1 != null)
+            {
+                this.DeInit();
+            }
+            base.Dispose(disposing);
+        }
 
         public string dummy { get; set; }
 
@@ -448,10 +456,10 @@ namespace BT_LF
                     if ((RecBuff.IndexOf("+ r") >= 0) || (RecBuff.IndexOf("+ m") >= 0) || (RecBuff.IndexOf("+ w") >= 0))
                     {
                         DelayTimer.Enabled = false;
-                        // Fixed offsets: one character at index 1, 16 at index 3, and a
+                        // Fixed offsets: the letter at index 2, 16 characters at index 4, and a
                         // 4-character CRC at index 20. The reply must be at least 24 characters
                         // long or Substring throws.
-                        fTagString = RecBuff.Substring(1, 1) + RecBuff.Substring(3, 16);
+                        fTagString = RecBuff.Substring(2, 1) + RecBuff.Substring(4, 16);
                         fHDXCRC = RecBuff.Substring(20, 4);
                         fIsTagSelect = true;
                         SetTransponderInfo(fTagType, fTagString);
@@ -565,7 +573,7 @@ namespace BT_LF
                     if ((RecBuff.IndexOf("+ r") >= 0) || (RecBuff.IndexOf("+ m") >= 0))
                     {
                         DelayTimer.Enabled = false;
-                        fTagString = RecBuff.Substring(3, 16);
+                        fTagString = RecBuff.Substring(4, 16);
                         fHDXCRC = RecBuff.Substring(20, 4);
                         return;
                     }
@@ -687,7 +695,6 @@ namespace BT_LF
                 Application.DoEvents();
                 Thread.Sleep(200);
                 Application.DoEvents();
-                fTagString = scanline;
                 if (!string.IsNullOrEmpty(fTagString))
                 {                   
                     HitagUID = fTagString.Trim();
@@ -1330,10 +1337,10 @@ namespace BT_LF
                     {
                         if (!string.IsNullOrEmpty(fTagString) & fTagString.IndexOf("+") >= 0)
                         {
-                            if(fTagString.Length >= 10)
+                            if(fTagString.Length >= 19)
                             {
                                 Hitag2UID = fTagString.Substring(2, 8);
-                                Hitag2UID1 = fTagString.Substring(10, 8);
+                                Hitag2UID1 = fTagString.Substring(11, 8);
                             }          
                             TLMCommand = 5;
                             //authenticiert reader/tag, hiermit
@@ -1409,11 +1416,10 @@ namespace BT_LF
             }
             
             //aktuell nur diesen access
-            Hitag2Password = NewPassword;
+            Hitag2Password = OldPassword;
             
-            // Hitag2Password already holds NewPassword at this point, so this login is sent with
-            // the new value. The property keeps it even if the select or the write fails.
-            // OldPassword is only length-checked.
+            // The login is sent with OldPassword, which Hitag2Password keeps if the select or the
+            // write fails.
             fRValue = this.SelectTag(5);
             if (fRValue.IndexOf("-") >= 0)
             {
@@ -1422,6 +1428,10 @@ namespace BT_LF
             // Writes the new password into block 1. A select result containing "-" stops before
             // this write.
             fRValue = this.WriteTagData(5, "1", NewPassword);
+            if (fRValue.IndexOf("+") >= 0)
+            {
+                Hitag2Password = NewPassword;
+            }
             return fRValue;
         }
         public string ChangeTitanPassword(string OldPassword, string NewPassword)
@@ -1665,15 +1675,15 @@ namespace BT_LF
                 if (SendTagString("sv", false))
                 {
                     fRValue = fTagString;
-                    // '\n' is replaced whenever present, but '\r' only when it is not the first
+                    // '\n' is removed whenever present, but '\r' only when it is not the first
                     // character.
                     if (fRValue.IndexOf('\n') >= 0)
                     {
-                        fRValue = fRValue.Replace('\n', '\0');
+                        fRValue = fRValue.Replace("\n", "");
                     }
                     if (fRValue.IndexOf('\r') > 0)
                     {                        
-                        fRValue = fRValue.Replace('\r', '\0');
+                        fRValue = fRValue.Replace("\r", "");
                         fRValue = fRValue.Trim();
                     }
                 }
@@ -1832,7 +1842,7 @@ namespace BT_LF
             Invoke(new EventHandler(ErrorChange));
         }
         /// <summary>
-        /// Only records the pin text in fPinInfo.
+        /// Records the pin text in fPinInfo and raises PortPinChanged on the UI thread.
         /// </summary>
         private void SerialPort1_PinChanged(object sender, SerialPinChangedEventArgs e)
         {
@@ -1854,6 +1864,7 @@ namespace BT_LF
                     fPinInfo = "Ring..";
                     break;
             }
+            BeginInvoke(new EventHandler(PinChanged));
         }
         private void ErrorChange(object sender, EventArgs e)
         {
@@ -1909,8 +1920,8 @@ namespace BT_LF
             SystemDelay = 100;
         }
         /// <summary>
-        /// Runs from the finalizer. After this SerialPort1 and DelayTimer are null, so port
-        /// properties and commands throw NullReferenceException.
+        /// Runs from the finalizer or from Dispose. After this SerialPort1 and DelayTimer are null,
+        /// so port properties and commands throw NullReferenceException.
         /// </summary>
         private void DeInit()
         {
