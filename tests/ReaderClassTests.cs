@@ -207,6 +207,9 @@ namespace MultiPen.Tests
             missing.Active = true;
             Assert.False(missing.Active);
             Assert.Equal(missing.LastException, info.Last());
+            reader.Active = true;
+            reader.Dispose();
+            Assert.Equal("Disconnect:COM8", info.Last());
         }
 
         [Fact]

@@ -35,6 +35,16 @@ namespace MultiPen.Tests
             File.Delete(file);
             Open(file).SetValue("TimeOut", 250);
             Assert.Equal(250, Open(file).GetInt("TimeOut", 1));
+            Open(file).SetValue("Remark", "\"a\" & <b>");
+            Assert.Equal("\"a\" & <b>", Open(file).GetString("Remark", ""));
+        }
+
+        [Fact]
+        public void WithoutDefaultsTheFileBesideTheExeIsRead()
+        {
+            var s = new Settings();
+            Assert.EndsWith("_Conf.xml", s.FilePath);
+            Assert.Equal("none", s.GetString("Firma", "none"));
         }
 
         [Fact]

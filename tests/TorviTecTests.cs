@@ -118,6 +118,13 @@ namespace MultiPen.Tests
                 Get<CheckBox>(form, "cbConnect").Checked = false;
                 Assert.Equal("Reader off", Get<StatusStrip>(form, "statusStrip1").Items[1].Text);
                 Assert.False(Get<ButtonX>(form, "btReadNFC").Enabled);
+                Connect(form);
+                Reader(form, "btMemoryErase");
+                Get<CheckBox>(form, "cbConnect").Checked = false;
+                Connect(form);
+                Assert.DoesNotContain(Lines(form), l => l.Contains("[TAG]"));
+                Reader(form, "btLastTransponder");
+                Assert.StartsWith("[TAG]:", Lines(form).Last());
             }
             finally { Stop(form); }
         }
@@ -133,6 +140,10 @@ namespace MultiPen.Tests
                 Assert.Equal("Reader off", Get<StatusStrip>(form, "statusStrip1").Items[1].Text);
                 Assert.Contains(Lines(form), l => l.StartsWith("Error: ") && l.EndsWith("No connetion to the MultiPen"));
                 Assert.False(Get<CheckBox>(form, "cbConnect").Checked);
+                int count = Lines(form).Count;
+                Reader(form, "btReadTransponder");
+                Assert.Equal("Please connect first.", Rig.Messages.Last());
+                Assert.Equal(count, Lines(form).Count);
             }
             finally { Stop(form); }
         }
@@ -268,6 +279,10 @@ namespace MultiPen.Tests
                 var lines = Lines(form, "InfoBox2");
                 Assert.Equal(new[] { "> $$$", "CMD", "> s-,Pen7", "AOK", "> sy,0001", "AOK", "> ---", "END" }, lines.Skip(2).Take(8));
                 Assert.Equal("Set Bluetooth name  = OK", lines.Last());
+                Get<TextBoxItem>(form, "txtBluetoothName").Text = "";
+                Click(form, "btBluetoothName_Click");
+                Assert.Equal(new[] { "> s-,", "ERR", "ERROR" }, Lines(form, "InfoBox2").Skip(Lines(form, "InfoBox2").Count - 3));
+                LowLevel(form, "---");
             }
             finally { Stop(form); }
         }
@@ -374,6 +389,7 @@ namespace MultiPen.Tests
                 Assert.EndsWith("DRADELOR MultiPen 1.5", Rig.Messages.Last());
                 Click(form, "btClearList_Click");
                 Assert.Empty(Lines(form));
+                Click(form, "toolStripMenuItem1_Click");
                 Click(form, "button3_Click_1");
                 Assert.True(Rig.PumpUntil(() => Lines(form).Count(l => l == "=OK") == 2));
                 Assert.Equal(new[] { "tw 05 01 00000000", "tw 06 01 00000000" }, Lines(form).Where(l => l.StartsWith("tw")));

@@ -4,8 +4,8 @@ using System.IO.Ports;
 using System.Windows.Forms;
 
 /// <summary>
-/// The form is never shown; it supplies the window handle that Invoke needs to bring serial data
-/// onto the UI thread. Each command blocks until a reply line arrives or TimeOut runs out.
+/// The form is never shown; it supplies the window handle that BeginInvoke needs to bring serial
+/// data onto the UI thread. Each command blocks until a reply line arrives or TimeOut runs out.
 /// </summary>
 public class RFIDSyravoHF : System.Windows.Forms.Form
 	{
@@ -55,6 +55,15 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 			{
 			DeInit();
 			
+			}
+
+		protected override void Dispose(bool disposing)
+			{
+			if (disposing && SerialPort1 != null)
+				{
+				DeInit();
+				}
+			base.Dispose(disposing);
 			}
 
 		#endregion
@@ -423,24 +432,29 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 
 
 		/// <summary>
-		/// Runs on a thread-pool thread. Chunks collect until a CR arrives, and the next send
-		/// clears anything left without one.
+		/// Runs on a thread-pool thread, which only reads; the chunks collect on the UI thread
+		/// until a CR arrives, and the next send clears anything left without one.
 		/// </summary>
 		private void SerialPort1_DataReceived(object sender, SerialDataReceivedEventArgs e)
 			{
-			scanline += SerialPort1.ReadExisting();
-			int pos = scanline.IndexOf('\r');
-			if (pos >= 0)
+			string data = SerialPort1.ReadExisting();
+			// BeginInvoke relies on the handle from Init and does not wait, so closing the port
+			// on the UI thread cannot block on this thread.
+			this.BeginInvoke(new MethodInvoker(delegate
 				{
-				// Every CR is removed, so text after a first CR in the same chunk joins the line.
-				scanline = scanline.Replace("\r", "");
-				if (scanline.Length > 0)
+				scanline += data;
+				int pos = scanline.IndexOf('\r');
+				if (pos >= 0)
 					{
-					// Invoke relies on the handle from Init and blocks this thread until
-					// MyDataReceivedAll returns.
-					this.Invoke(new EventHandler(MyDataReceivedAll));
+					// Every CR is removed, so text after a first CR in the same chunk joins the
+					// line.
+					scanline = scanline.Replace("\r", "");
+					if (scanline.Length > 0)
+						{
+						MyDataReceivedAll(this, EventArgs.Empty);
+						}
 					}
-				}
+				}));
 			}
 
 
@@ -656,7 +670,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 			RData = RData + "\r";
 			SendFData_COM(RData.ToCharArray(), RData.Length - 1);
 			DelayTimer.Enabled = true;
-			// DoEvents lets the Invoke from DataReceived and the timer tick run on this thread.
+			// DoEvents lets the BeginInvoke from DataReceived and the timer tick run on this thread.
 			// Other UI events can also run during the wait.
 			while (DelayTimer.Enabled == true)
 				{
@@ -683,8 +697,8 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 
 		private void Init()
 			{
-			// Forces a handle so Invoke works without showing the form. Defaults are COM1 at 9600
-			// 8N1, with DTR/RTS off until Active is set.
+			// Forces a handle so BeginInvoke works without showing the form. Defaults are COM1 at
+			// 9600 8N1, with DTR/RTS off until Active is set.
 			this.CreateHandle();
 			AddEvents();
 			SerialPort1.BaudRate = 9600;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Collections;
 using System.Windows.Forms;
@@ -25,7 +26,7 @@ public class Settings
         public const char VerticalTab = '\v';
         }
 
-    private string[,] _defaultValues;
+    private string[,] _defaultValues = new string[0, 2];
     private Hashtable _list = new Hashtable();
 
     private string _filePath = "";
@@ -56,7 +57,7 @@ public class Settings
 
     public Settings()
         {
-        _filePath = GetFilePath();
+        _filePath = GetFilePath() + "\\" + Application.ProductName + "_Conf.xml";
         Read();
         }
 
@@ -151,7 +152,8 @@ public class Settings
         IDictionaryEnumerator enumerator = _list.GetEnumerator();
         while (enumerator.MoveNext())
             {
-            stream.WriteLine("\t\t<app key=\"{0}\" value=\"{1}\" />", enumerator.Key.ToString(), enumerator.Value);
+            stream.WriteLine("\t\t<app key=\"{0}\" value=\"{1}\" />", SecurityElement.Escape(enumerator.Key.ToString()),
+                SecurityElement.Escape(Convert.ToString(enumerator.Value)));
             }
         stream.WriteLine("\t</appSettings>");
         stream.WriteLine("</configuration>");

@@ -52,7 +52,7 @@ namespace PenSim
             if (commandMode)
             {
                 if (line == "---") { commandMode = false; return "END"; }
-                if (line.StartsWith("s-,") || line.StartsWith("sy,")) return "AOK";
+                if ((line.StartsWith("s-,") || line.StartsWith("sy,")) && line.Length > 3) return "AOK";
                 return "ERR";
             }
             string cmd = line.Length >= 2 ? line.Substring(0, 2) : line;

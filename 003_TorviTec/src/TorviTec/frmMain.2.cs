@@ -58,7 +58,7 @@ namespace TorviTec
             if (!SerialPort1.IsOpen)
             {
                 MessageBox.Show("Please connect first.");
-                
+                return;
             }
 
             int MyIndex = Convert.ToInt32(((Control)sender).Tag);
@@ -412,19 +412,20 @@ namespace TorviTec
         }
 
         /// <summary>
-        /// Runs on the serial port's worker thread. The new text is appended to scanline here.
-        /// Invoke then blocks until MyDataReceivedCOM has run on the UI thread, where controls and
-        /// timers may be touched.
+        /// Runs on the serial port's worker thread, which only reads. BeginInvoke appends the new
+        /// text to scanline and runs MyDataReceivedCOM on the UI thread, where controls and timers
+        /// may be touched, without making this thread wait for it.
         /// </summary>
         private void SerialPort1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            scanline += ((SerialPort)sender).ReadExisting();
+            string data = ((SerialPort)sender).ReadExisting();
 
             MethodInvoker mi = delegate()
             {
+                scanline += data;
                 MyDataReceivedCOM(sender, e);
             };
-            Invoke(mi);
+            BeginInvoke(mi);
         }
 
         /// <summary>
@@ -1244,8 +1245,8 @@ namespace TorviTec
 
         /// <summary>
         /// Runs four commands in order, each only when the reply left in TagString holds the
-        /// expected token. "$$$" needs CMD, "s-," and "sy,0001" need AOK, and "---" needs END. The
-        /// result of the last send attempted is returned.
+        /// expected token. "$$$" needs CMD, "s-," and "sy,0001" need AOK, and "---" needs END.
+        /// Returns true only when all four got their token.
         /// </summary>
         private Boolean SetBluetoothName(String BTName)
         {
@@ -1292,7 +1293,7 @@ namespace TorviTec
             {
                 cnt++;
             }
-            return result;
+            return cnt == 666;
         }
 
         private void btBluetoothName_Click(object sender, EventArgs e)

@@ -195,7 +195,10 @@ namespace TorviTec
 
 		private void toolStripMenuItem1_Click(object sender, EventArgs e)
 		{
-			Clipboard.SetText(InfoBox.SelectedItem.ToString(), TextDataFormat.Text);
+			if (InfoBox.SelectedItem != null)
+			{
+				Clipboard.SetText(InfoBox.SelectedItem.ToString(), TextDataFormat.Text);
+			}
 		}
 
 		private void buttonItem5_Click(object sender, EventArgs e)

@@ -203,13 +203,13 @@ namespace TorviTec
         [Flags]
         public enum PlaySoundFlags
         {
-            None,
-            AsyncPlay,
-            NoDefault,
-            Memory,
-            Loop,
-            NoStop,
-            NoWait
+            None = 0,
+            AsyncPlay = 0x1,
+            NoDefault = 0x2,
+            Memory = 0x4,
+            Loop = 0x8,
+            NoStop = 0x10,
+            NoWait = 0x2000
         }
         #endregion
 
@@ -912,10 +912,10 @@ namespace TorviTec
                     this.statusStrip1.Items[1].Text = "Reader on";
                     this.InfoAddEx("Connect = On", this.InfoCommand);
                     this.InfoAddEx("Check Version", this.InfoCommand);
-                    // The version query goes out right after opening. IsSonder stays false during
-                    // the query and is set only after it returns.
-                    this.SendFString_COM("sv", false, 0, true);
+                    // The version query goes out right after opening. IsSonder is set before it,
+                    // so the "[SNR]" reply leads to the test read.
                     this.IsSonder = true;
+                    this.SendFString_COM("sv", false, 0, true);
                 }
                 else
                 {
@@ -988,7 +988,10 @@ namespace TorviTec
 
         private void bubbleButton6_Click(object sender, DevComponents.DotNetBar.ClickEventArgs e)
         {
-            MessageBox.Show("Clear List ?", "Transponder List", MessageBoxButtons.YesNo);
+            if (MessageBox.Show("Clear List ?", "Transponder List", MessageBoxButtons.YesNo) == DialogResult.Yes)
+            {
+                this.InfoBox.Items.Clear();
+            }
         }
         private void btCleartext_Click(object sender, System.EventArgs e)
         {
