@@ -104,7 +104,7 @@ namespace DRADELORSendMultiPen
                         this.Adresse = "0000";
                         this.Datum = value.Substring(0, 8);
                         this.Uhrzeit = value.Substring(9, 8);
-                        this.Typ = value.Substring(19, 2);
+                        this.Typ = value.Substring(18, 2);
                         this.Nummer = value.Substring(21, 16);
                     }
                 }
@@ -856,16 +856,16 @@ namespace DRADELORSendMultiPen
                     SerialPort1.Close();
                 }
 
-                // On success the version request also arms IsSonder, so the "[SNR]" reply leads to
-                // a "td" test read. On failure the checkbox is reset, which re-enters this handler
-                // with Checked false.
+                // On success IsSonder is armed before the version request, so the "[SNR]" reply
+                // leads to a "td" test read. On failure the checkbox is reset, which re-enters this
+                // handler with Checked false.
                 if (SerialPort1.IsOpen)
                 {
                     statusStrip1.Items[1].Text = "Reader on";
                     InfoAdd("Connect = On", 1);
                     InfoAdd("Check Version", 1);
-                    SendFString_COM("sv", false);
                     IsSonder = true;
+                    SendFString_COM("sv", false);
                 }
                 else
                 {
@@ -1047,9 +1047,9 @@ namespace DRADELORSendMultiPen
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing the window only hides it. The form really closes only when an Exit menu sets
-            // IsClose.
-            e.Cancel = !IsClose;
-            if (!IsClose)
+            // IsClose, or when Windows or the program itself closes it.
+            e.Cancel = !IsClose && e.CloseReason == CloseReason.UserClosing;
+            if (e.Cancel)
             {
                 Hide();
             }
@@ -1155,6 +1155,7 @@ namespace DRADELORSendMultiPen
                 // interval (2000 ms).
                 if ((!cbConnect.Checked) || (!SerialPort1.IsOpen))
                 {
+                    cbConnect.Checked = false;              // so that a dropped port is reopened
                     cbConnect.Checked = true;
                     if (SerialPort1.IsOpen & this.Visible)
                     {
@@ -1223,15 +1224,16 @@ namespace DRADELORSendMultiPen
         private void SerialPort1_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             System.IO.Ports.SerialPort serialPort = (System.IO.Ports.SerialPort)sender;
-            // DataReceived runs on a thread-pool thread. Only the buffer append happens here; all
-            // control access is marshalled through Invoke. Invoke blocks this thread until the UI
-            // has handled the data.
-            scanline += serialPort.ReadExisting();          // add data to ScanLine (asynch)
+            // DataReceived runs on a thread-pool thread. Only the read happens here; the buffer
+            // append and all control access are marshalled through BeginInvoke, which does not
+            // make this thread wait for the UI.
+            String data = serialPort.ReadExisting();
             MethodInvoker mi = delegate
             {
+                scanline += data;                           // add data to ScanLine
                 MyDataReceivedCOM(sender, e);
             };
-            Invoke(mi);
+            BeginInvoke(mi);
         }
         //***********************************************************************
         private void UhrTimer_Tick(object sender, EventArgs e)
@@ -1245,9 +1247,9 @@ namespace DRADELORSendMultiPen
 
         public void MyDataReceivedCOM(object sender, EventArgs e)
         {
-            // Runs on the UI thread via Invoke from the serial handler. Disabling SendTimer ends
-            // the DoEvents wait loop in SendFString_COM, so the first received chunk of a reply
-            // releases the sender.
+            // Runs on the UI thread via BeginInvoke from the serial handler. Disabling SendTimer
+            // ends the DoEvents wait loop in SendFString_COM, so the first received chunk of a
+            // reply releases the sender.
             SendTimer.Enabled = false;                  // for waiting
             tokenSource.Cancel();                       // end task
 
@@ -1383,10 +1385,9 @@ namespace DRADELORSendMultiPen
                     return;
                 }
 
-                // Any other line of 8 or more characters is taken as a tag number. It is typed
-                // into the focused window only while the form is hidden, and the line then returns
-                // before the memory-status check.
-                if (RecBuff.Length >= 8)
+                // Any other line of 8 or more characters that is no memory status is taken as a
+                // tag number. It is typed into the focused window only while the form is hidden.
+                if (RecBuff.Length >= 8 && !RecBuff.Contains("Memory Status:"))
                 {
                     if (!Visible)
                     {
@@ -1453,6 +1454,7 @@ namespace DRADELORSendMultiPen
 
                 do
                 {
+                    value = cbSendBox.Text;
                     // Everything after the first '/' is treated as a remark. Example: "sv /test"
                     // sends "sv".
                     int index = value.IndexOf("/");          // // removes all after      "sv /test"
