@@ -180,9 +180,10 @@ namespace MultiPen.Tests
                 stop.Tick += (s, e) => { stop.Stop(); Priv.Call(form, "btStopConti_Click", null, EventArgs.Empty); };
                 stop.Start();
                 int start = Environment.TickCount;
-                Send(form, "sv");
+                Send(form, "sv; ms");
                 int sends = Lines(form).Count(l => l == "Send -> Reader:sv\r");
-                Assert.InRange(sends, 2, 1 + (Environment.TickCount - start) / 200);
+                Assert.InRange(sends, 2, 1 + (Environment.TickCount - start) / 400);
+                Assert.Equal(sends, Lines(form).Count(l => l == "Send -> Reader:ms\r"));
                 Assert.True(Get<Button>(form, "btSend").Visible);
                 Get<ComboBox>(form, "cbSendBox").Text = "ms";
                 Priv.Call(form, "cbSendBox_KeyPress", null, new KeyPressEventArgs('\r'));

@@ -524,7 +524,7 @@ namespace DRADELORTecTerm
 			//
 			this.OFileDialog1.DefaultExt = "Command.txt";
             this.OFileDialog1.FileName = "OFileDialog1";
-			this.OFileDialog1.Filter = "\"txt files (*.txt)|*.txt|All files (*.*)|*.*\"";
+			this.OFileDialog1.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			//
 			//btClearListBox
 			//
@@ -539,7 +539,7 @@ namespace DRADELORTecTerm
 			//
 			//SFileDialog1
 			//
-			this.SFileDialog1.Filter = "\"txt files (*.txt)|*.txt|All files (*.*)|*.*\"";
+			this.SFileDialog1.Filter = "txt files (*.txt)|*.txt|All files (*.*)|*.*";
 			//
 			//btSaveFile
 			//

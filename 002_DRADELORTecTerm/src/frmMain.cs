@@ -22,8 +22,8 @@ namespace DRADELORTecTerm
         public void MyDataReceivedCOM(object sender, EventArgs e)
         {
             RXToolStrip.Text = scanline.Length.ToString();
-            // Text from SerialPort1_DataReceived has already had its CRs removed, so it normally
-            // gives a single entry here.
+            // Text from SerialPort1_DataReceived ends in a CR, so each line it holds gives one
+            // entry here.
             string[] RxLines = scanline.Split('\r');
             if (RxLines.Length != 0)
             {
@@ -329,6 +329,7 @@ namespace DRADELORTecTerm
 				try {
 					btSend.Enabled = false;
 					do {
+						s = cbSendBox.Text;
 						p = s.IndexOf("/");
 						if (p>=0)
                         {
@@ -463,18 +464,19 @@ namespace DRADELORTecTerm
 		}
 
 		private void SerialPort1_DataReceived(object sender, SerialDataReceivedEventArgs e) {
-            // DataReceived runs on a worker thread, not the UI thread. Text is gathered until a CR
-            // arrives. Then every CR is removed and the line is passed on, so "ab" followed by
-            // "c\r" becomes "abc".
-            scanline = scanline + SerialPort1.ReadExisting();
-            if (scanline.IndexOf('\r') >= 0) {
-                scanline = scanline.Replace("\r", "");
-                if (scanline.Length > 0) {
-                    // Invoke runs MyDataReceivedCOM on the UI thread, because it touches controls,
-                    // and waits until it returns.
-                    Invoke(new EventHandler(MyDataReceivedCOM));
+            // DataReceived runs on a worker thread, not the UI thread, and only reads here.
+            // BeginInvoke gathers the text on the UI thread until it ends in a CR, then passes the
+            // lines on, so "ab" followed by "c\r" becomes "abc". It does not wait for the UI.
+            string data = SerialPort1.ReadExisting();
+            BeginInvoke(new MethodInvoker(delegate {
+                scanline = scanline + data;
+                if (scanline.EndsWith("\r")) {
+                    if (scanline.Trim().Length > 0) {
+                        // MyDataReceivedCOM runs on the UI thread, because it touches controls.
+                        MyDataReceivedCOM(this, EventArgs.Empty);
+                    }
                 }
-            }
+            }));
 		}
 
 		private void SerialPort1_ErrorReceived(object sender, SerialErrorReceivedEventArgs e) {
