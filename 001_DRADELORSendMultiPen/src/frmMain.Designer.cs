@@ -49,7 +49,7 @@ namespace DRADELORSendMultiPen
             this.btSettings = new System.Windows.Forms.MenuItem();
             this.InfoItem = new System.Windows.Forms.MenuItem();
             this.HideItem = new System.Windows.Forms.MenuItem();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.ConnectTimer = new System.Windows.Forms.Timer(this.components);
             this.RFIDTimer = new System.Windows.Forms.Timer(this.components);
             this.gBInterface = new System.Windows.Forms.GroupBox();
             this.label1 = new System.Windows.Forms.Label();
@@ -77,7 +77,7 @@ namespace DRADELORSendMultiPen
             this.cbConti = new System.Windows.Forms.CheckBox();
             this.btSend = new System.Windows.Forms.Button();
             this.btStopConti = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btHide = new System.Windows.Forms.Button();
             this.TestTimer = new System.Windows.Forms.Timer(this.components);
             this.btClearList = new System.Windows.Forms.Button();
             this.contextMenuStrip1.SuspendLayout();
@@ -175,19 +175,19 @@ namespace DRADELORSendMultiPen
             // 
             this.CRItem.Index = 0;
             this.CRItem.Text = "CR";
-            this.CRItem.Click += new System.EventHandler(this.CRItem_Click);
+            this.CRItem.Click += new System.EventHandler(this.EndCharItem_Click);
             // 
             // TabItem
             // 
             this.TabItem.Index = 1;
             this.TabItem.Text = "TAB";
-            this.TabItem.Click += new System.EventHandler(this.CRItem_Click);
+            this.TabItem.Click += new System.EventHandler(this.EndCharItem_Click);
             // 
             // NothingItem
             // 
             this.NothingItem.Index = 2;
             this.NothingItem.Text = "Nothing";
-            this.NothingItem.Click += new System.EventHandler(this.CRItem_Click);
+            this.NothingItem.Click += new System.EventHandler(this.EndCharItem_Click);
             // 
             // cbFrage
             // 
@@ -218,10 +218,10 @@ namespace DRADELORSendMultiPen
             this.HideItem.Text = "Hide";
             this.HideItem.Click += new System.EventHandler(this.HideItem_Click);
             // 
-            // timer1
+            // ConnectTimer
             // 
-            this.timer1.Interval = 2000;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.ConnectTimer.Interval = 2000;
+            this.ConnectTimer.Tick += new System.EventHandler(this.ConnectTimer_Tick);
             // 
             // RFIDTimer
             // 
@@ -475,17 +475,17 @@ namespace DRADELORSendMultiPen
             this.btStopConti.UseVisualStyleBackColor = true;
             this.btStopConti.Click += new System.EventHandler(this.btStopConti_Click);
             // 
-            // button1
+            // btHide
             // 
-            this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.ForeColor = System.Drawing.Color.Blue;
-            this.button1.Location = new System.Drawing.Point(324, 93);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(124, 31);
-            this.button1.TabIndex = 98;
-            this.button1.Text = "Hide Dialog";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btHide.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btHide.ForeColor = System.Drawing.Color.Blue;
+            this.btHide.Location = new System.Drawing.Point(324, 93);
+            this.btHide.Name = "btHide";
+            this.btHide.Size = new System.Drawing.Size(124, 31);
+            this.btHide.TabIndex = 98;
+            this.btHide.Text = "Hide Dialog";
+            this.btHide.UseVisualStyleBackColor = true;
+            this.btHide.Click += new System.EventHandler(this.btHide_Click);
             // 
             // TestTimer
             // 
@@ -508,7 +508,7 @@ namespace DRADELORSendMultiPen
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(446, 376);
             this.Controls.Add(this.btClearList);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btHide);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.cbAutoSingle);
@@ -551,7 +551,7 @@ namespace DRADELORSendMultiPen
         private System.Windows.Forms.MenuItem NothingItem;
         private System.Windows.Forms.MenuItem InfoItem;
         private System.Windows.Forms.MenuItem HideItem;
-        private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.Timer ConnectTimer;
         private System.Windows.Forms.Timer RFIDTimer;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem showDialogToolStripMenuItem;
@@ -585,7 +585,7 @@ namespace DRADELORSendMultiPen
         private System.Windows.Forms.MenuItem menuItem3;
         internal System.Windows.Forms.CheckBox cbConti;
         private System.Windows.Forms.Button btStopConti;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btHide;
         private System.Windows.Forms.Timer TestTimer;
         private System.Windows.Forms.ComboBox cbConnection;
         private System.Windows.Forms.Label label1;

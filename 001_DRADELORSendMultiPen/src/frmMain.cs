@@ -279,7 +279,7 @@ namespace DRADELORSendMultiPen
             }
         }
 
-        public void SC(Int32 Index)
+        public void SetCursor(Int32 Index)
         {
             if (Index == 0)
             {
@@ -300,7 +300,7 @@ namespace DRADELORSendMultiPen
                 {
                     // SND_ASYNC returns at once. The sound file is expected next to the
                     // executable.
-                    PlaySound(AppDir + "\\Laser.wav", (IntPtr)0, PlaySoundFlags.SND_ASYNC);
+                    PlaySound(AppDir + "\\Laser.wav", IntPtr.Zero, PlaySoundFlags.SND_ASYNC);
                 }
                 catch (Exception ex)
                 {
@@ -319,12 +319,12 @@ namespace DRADELORSendMultiPen
             {
                 if (CRItem.Checked)
                 {
-                    SendKeys.Send(TagNR + Convert.ToString('\r'));
+                    SendKeys.Send(TagNR + ControlChars.Cr);
                     return;
                 }
                 if (TabItem.Checked)
                 {
-                    SendKeys.Send(TagNR + Convert.ToString('\t'));
+                    SendKeys.Send(TagNR + ControlChars.Tab);
                     return;
                 }
                 if (NothingItem.Checked)
@@ -332,7 +332,7 @@ namespace DRADELORSendMultiPen
                     SendKeys.Send(TagNR);
                     return;
                 }
-                SendKeys.Send(TagNR + Convert.ToString('\r')); //Default with Return
+                SendKeys.Send(TagNR + ControlChars.Cr); //Default with Return
             }
         }
 
@@ -555,7 +555,7 @@ namespace DRADELORSendMultiPen
 
             for (int i = 0; i <= mylist.Count - 1; i++)
             {
-                MyComText = MyComText + mylist[i].ToString() + "\r";
+                MyComText = MyComText + mylist[i] + "\r";
             }
             mystr = mylist.ToArray();                             // Convert to Array
 
@@ -592,13 +592,13 @@ namespace DRADELORSendMultiPen
             MyComText = string.Empty;
             for (int i = 0; i <= mylist.Count - 1; i++)
             {
-                if (CheckSPP(mylist[i].ToString().Trim()))
+                if (CheckSPP(mylist[i].Trim()))
                 {
-                    MyComText = MyComText + mylist[i].ToString() + "'SPP'\r";
+                    MyComText = MyComText + mylist[i] + "'SPP'\r";
                 }
                 else
                 {
-                    MyComText = MyComText + mylist[i].ToString() + "\r";
+                    MyComText = MyComText + mylist[i] + "\r";
                 }
             }
 
@@ -650,13 +650,12 @@ namespace DRADELORSendMultiPen
                         var segments = deviceid.Split('&');
                         if (segments.Length >= 5)
                         {
-                            var bla = segments[4];
-                            var address = bla.Split('_')[0];
+                            var address = segments[4].Split('_')[0];
                             Match match = nameregex.Match(name);
                             string portName = "";
                             if (match.Success)
                             {
-                                portName = match.Groups[1].ToString() as string;  // Dieser port ist der BT Comport  (entspricht dem Comport des Readers )
+                                portName = match.Groups[1].ToString();  // Dieser port ist der BT Comport  (entspricht dem Comport des Readers )
                             }
                             // A non-hex address throws here and ends the whole enumeration.
                             if (Convert.ToUInt64(address, 16) > 0)
@@ -704,9 +703,8 @@ namespace DRADELORSendMultiPen
         //***********************************************************************
         private void ReadIni()
         {
-            // Despite its name, false means the read failed; defaults are then applied and written
-            // back.
-            bool IniFail = true;
+            // False means the read failed; defaults are then applied and written back.
+            bool IniRead = true;
 
             try
             {
@@ -751,9 +749,9 @@ namespace DRADELORSendMultiPen
             }
             catch (Exception)
             {
-                IniFail = false;
+                IniRead = false;
             }
-            if (!IniFail)
+            if (!IniRead)
             {
                 Int32 igBaudrate = 9600;
                 spComportValue = "COM1";
@@ -803,7 +801,7 @@ namespace DRADELORSendMultiPen
 
             EnableButton(false);
 
-            timer1.Enabled = true;              // Connect on start
+            ConnectTimer.Enabled = true;              // Connect on start
             cbConnection.SelectedIndex = 0;                         // Bluetooth
             cbConnection_SelectedIndexChanged(null, null);          // Bluetooth-Ports anzeigen
             SetPortValue(spComportValue);                           // Bluetooth-Port auswählen
@@ -814,7 +812,7 @@ namespace DRADELORSendMultiPen
         {
             try
             {
-                SC(1);
+                SetCursor(1);
                 IsNoCheck = false;
                 IsSonder = false;
                 InfoAdd("Check Connect", 1);
@@ -878,7 +876,7 @@ namespace DRADELORSendMultiPen
             }
             finally
             {
-                SC(0);
+                SetCursor(0);
             }
         }
 
@@ -933,7 +931,7 @@ namespace DRADELORSendMultiPen
             // flooded.
             if (cbConti.Checked)
             {
-                Delay(Convert.ToInt32(100));
+                Delay(100);
             }
             return result;
         }
@@ -1003,12 +1001,12 @@ namespace DRADELORSendMultiPen
             {
                 IsSound = true;
                 MultiPenCommand = "sv";
-                SC(1);
+                SetCursor(1);
                 SendFString_COM("sv", false);
             }
             finally
             {
-                SC(0);
+                SetCursor(0);
             }
         }
 
@@ -1027,7 +1025,7 @@ namespace DRADELORSendMultiPen
         private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
         {
             SendTimer.Enabled = false;
-            timer1.Enabled = false;
+            ConnectTimer.Enabled = false;
             RTimer.Enabled = false;
             // The selected port is saved from the combo text so the next start preselects it.
             spComportValue = GetPortValue(cbComportBox.Text);
@@ -1134,24 +1132,24 @@ namespace DRADELORSendMultiPen
         {
             if (cbAutoSingle.Checked)
             {
-                timer1.Enabled = true;
+                ConnectTimer.Enabled = true;
             }
             else
             {
-                timer1.Enabled = false;
+                ConnectTimer.Enabled = false;
             }
         }
 
         //***********************************************************************
-        private void timer1_Tick(object sender, EventArgs e)
+        private void ConnectTimer_Tick(object sender, EventArgs e)
         {
             // Stopped during the tick because setting cbConnect.Checked can block in message boxes
             // and port opening, and it must not re-enter this handler.
-            timer1.Enabled = false;
+            ConnectTimer.Enabled = false;
             if (cbAutoSingle.Checked)
             {
                 // Auto-connect: whenever the port is closed, ticking the box runs
-                // cbConnect_CheckedChanged, which opens the port. This retries every timer1
+                // cbConnect_CheckedChanged, which opens the port. This retries every ConnectTimer
                 // interval (2000 ms).
                 if ((!cbConnect.Checked) || (!SerialPort1.IsOpen))
                 {
@@ -1159,11 +1157,11 @@ namespace DRADELORSendMultiPen
                     cbConnect.Checked = true;
                     if (SerialPort1.IsOpen & this.Visible)
                     {
-                        button1_Click(null, null);          // Dialog ausblenden
+                        btHide_Click(null, null);          // Dialog ausblenden
                     }
                 }
             }
-            timer1.Enabled = true;
+            ConnectTimer.Enabled = true;
         }
 
         //*********************************************************************
@@ -1173,7 +1171,7 @@ namespace DRADELORSendMultiPen
         }
 
         //***********************************************************************
-        private void CRItem_Click(object sender, EventArgs e)
+        private void EndCharItem_Click(object sender, EventArgs e)
         {
             // Shared handler for the CR, TAB and Nothing items. The item text becomes the
             // terminator, and SetEndChar compares it with those exact strings.
@@ -1261,12 +1259,11 @@ namespace DRADELORSendMultiPen
                 // A reply counts as complete only up to the first carriage return. Text after it
                 // stays in scanline for the next event or for RTimer, so one event may hand on a
                 // partial second line.
-                int IndexOf = scanline.IndexOf('\r');
-                if (IndexOf >= 0)
+                int index = scanline.IndexOf('\r');
+                if (index >= 0)
                 {
-                    String result = scanline.Substring(0, IndexOf);
-                    scanline = scanline.Remove(0, IndexOf + 1);     //Remove the processed
-                    result.TrimEnd('\r');
+                    String result = scanline.Substring(0, index);
+                    scanline = scanline.Remove(0, index + 1);     //Remove the processed
                     if (!string.IsNullOrEmpty(result))
                     {
                         ComRec(result);
@@ -1541,7 +1538,7 @@ namespace DRADELORSendMultiPen
         }
 
         //*********************************
-        private void button1_Click(object sender, EventArgs e)
+        private void btHide_Click(object sender, EventArgs e)
         {
             Hide();
         }
