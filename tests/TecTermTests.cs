@@ -62,7 +62,7 @@ namespace MultiPen.Tests
                 ComboBox box = Get<ComboBox>(form, "cbSendBox");
                 Assert.Equal(File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(frmMain).Assembly.Location), "Command.txt")), box.Items.Cast<string>());
                 Assert.Equal("sv / software version", box.Text);
-                Assert.Equal("1500", Get<ToolStripStatusLabel>(form, "ToolStripStatusLabel4").Text);
+                Assert.Equal("1500", Get<ToolStripStatusLabel>(form, "TimeOutToolStrip").Text);
             }
             finally { Stop(form); }
         }
@@ -92,7 +92,7 @@ namespace MultiPen.Tests
                 Assert.True(Get<CheckBox>(form, "cbRTSInfo").Checked);
                 Assert.False(Get<CheckBox>(form, "cbDTRInfo").Checked);
                 Assert.False(Get<Button>(form, "btSetting").Enabled);
-                Assert.Equal("Connect", Get<ToolStripStatusLabel>(form, "ToolStripStatusLabel2").Text);
+                Assert.Equal("Connect", Get<ToolStripStatusLabel>(form, "ConnectToolStrip").Text);
                 Get<CheckBox>(form, "cbConnectCOM").Checked = false;
                 Assert.False(Port(form).IsOpen);
                 Assert.True(Get<Button>(form, "btSetting").Enabled);
@@ -109,7 +109,7 @@ namespace MultiPen.Tests
                 Connect(form, 9);
                 Assert.False(Get<CheckBox>(form, "cbConnectCOM").Checked);
                 Assert.Equal(new[] { "Open Port 9", "Close Port 9" }, Lines(form).Where(l => l.EndsWith("Port 9")));
-                Assert.Equal("Disonnect", Get<ToolStripStatusLabel>(form, "ToolStripStatusLabel2").Text);
+                Assert.Equal("Disonnect", Get<ToolStripStatusLabel>(form, "ConnectToolStrip").Text);
             }
             finally { Stop(form); }
         }
@@ -234,9 +234,9 @@ namespace MultiPen.Tests
             try
             {
                 Rig.OnDialog = d => { Assert.Equal(4000, ((frmInput)d).spCommandDelay.Value); ((frmInput)d).spCommandDelay.Value = 1500; return DialogResult.OK; };
-                Priv.Call(form, "SoundItem_Click", null, EventArgs.Empty);
+                Priv.Call(form, "TimeOutItem_Click", null, EventArgs.Empty);
                 Assert.Equal(1500, Get<Timer>(form, "SendTimer").Interval);
-                Assert.Equal("1500", Get<ToolStripStatusLabel>(form, "ToolStripStatusLabel4").Text);
+                Assert.Equal("1500", Get<ToolStripStatusLabel>(form, "TimeOutToolStrip").Text);
             }
             finally { Stop(form); }
         }

@@ -36,9 +36,9 @@ namespace DRADELORTecTerm
 		private System.ComponentModel.IContainer components = null;
 		internal StatusStrip StatusStrip1;
 		internal ToolStripStatusLabel ToolStripStatusLabel1;
-		internal ToolStripStatusLabel ToolStripStatusLabel2;
+		internal ToolStripStatusLabel ConnectToolStrip;
 		internal ToolStripStatusLabel ToolStripStatusLabel3;
-		internal ToolStripStatusLabel ToolStripStatusLabel4;
+		internal ToolStripStatusLabel TimeOutToolStrip;
 		internal ToolTip ToolTip1;
 		private Timer SendTimer;
 		internal Button btSetting;
@@ -52,7 +52,7 @@ namespace DRADELORTecTerm
         internal OpenFileDialog OFileDialog1;
 		internal ComboBox cbSendBox;
 		private ToolStripMenuItem configToolStripMenuItem;
-		private ToolStripMenuItem SoundItem;
+		private ToolStripMenuItem TimeOutItem;
         internal CheckBox cbESC;
         internal CheckBox cbCR;
         internal CheckBox cbConti;
@@ -84,7 +84,7 @@ namespace DRADELORTecTerm
 			this.MenuStrip1 = new MenuStrip();
 			this.ExitToolStripMenuItem = new ToolStripMenuItem();
 			this.configToolStripMenuItem = new ToolStripMenuItem();
-			this.SoundItem = new ToolStripMenuItem();
+			this.TimeOutItem = new ToolStripMenuItem();
 			this.InfoToolStripMenuItem = new ToolStripMenuItem();
 			this.PictureBox1 = new PictureBox();
 			this.SerialPort1 = new System.IO.Ports.SerialPort(this.components);
@@ -107,9 +107,9 @@ namespace DRADELORTecTerm
 			this.ListBox2 = new ListBox();
 			this.StatusStrip1 = new StatusStrip();
 			this.ToolStripStatusLabel1 = new ToolStripStatusLabel();
-			this.ToolStripStatusLabel2 = new ToolStripStatusLabel();
+			this.ConnectToolStrip = new ToolStripStatusLabel();
 			this.ToolStripStatusLabel3 = new ToolStripStatusLabel();
-			this.ToolStripStatusLabel4 = new ToolStripStatusLabel();
+			this.TimeOutToolStrip = new ToolStripStatusLabel();
 			this.toolStripStatusLabel5 = new ToolStripStatusLabel();
 			this.TXToolStrip = new ToolStripStatusLabel();
 			this.toolStripStatusLabel7 = new ToolStripStatusLabel();
@@ -166,17 +166,17 @@ namespace DRADELORTecTerm
 			//
 			//configToolStripMenuItem
 			//
-			this.configToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.SoundItem });
+			this.configToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.TimeOutItem });
 			this.configToolStripMenuItem.Name = "configToolStripMenuItem";
 			this.configToolStripMenuItem.Size = new System.Drawing.Size(55, 20);
 			this.configToolStripMenuItem.Text = "Config";
 			//
-			//SoundItem
+			//TimeOutItem
 			//
-			this.SoundItem.Name = "SoundItem";
-			this.SoundItem.Size = new System.Drawing.Size(161, 22);
-			this.SoundItem.Text = "TimeOut - Delay";
-			this.SoundItem.Click += new System.EventHandler(this.SoundItem_Click);
+			this.TimeOutItem.Name = "TimeOutItem";
+			this.TimeOutItem.Size = new System.Drawing.Size(161, 22);
+			this.TimeOutItem.Text = "TimeOut - Delay";
+			this.TimeOutItem.Click += new System.EventHandler(this.TimeOutItem_Click);
 			//
 			//InfoToolStripMenuItem
 			//
@@ -382,7 +382,7 @@ namespace DRADELORTecTerm
 			//
 			//StatusStrip1
 			//
-			this.StatusStrip1.Items.AddRange(new ToolStripItem[] { this.ToolStripStatusLabel1, this.ToolStripStatusLabel2, this.ToolStripStatusLabel3, this.ToolStripStatusLabel4, this.toolStripStatusLabel5, this.TXToolStrip, this.toolStripStatusLabel7, this.RXToolStrip, this.toolStripStatusLabel6, this.RXTXCountToolStrip });
+			this.StatusStrip1.Items.AddRange(new ToolStripItem[] { this.ToolStripStatusLabel1, this.ConnectToolStrip, this.ToolStripStatusLabel3, this.TimeOutToolStrip, this.toolStripStatusLabel5, this.TXToolStrip, this.toolStripStatusLabel7, this.RXToolStrip, this.toolStripStatusLabel6, this.RXTXCountToolStrip });
 			this.StatusStrip1.Location = new System.Drawing.Point(0, 428);
 			this.StatusStrip1.Name = "StatusStrip1";
 			this.StatusStrip1.Size = new System.Drawing.Size(536, 22);
@@ -395,11 +395,11 @@ namespace DRADELORTecTerm
 			this.ToolStripStatusLabel1.Size = new System.Drawing.Size(39, 17);
 			this.ToolStripStatusLabel1.Text = "Status";
 			//
-			//ToolStripStatusLabel2
+			//ConnectToolStrip
 			//
-			this.ToolStripStatusLabel2.Name = "ToolStripStatusLabel2";
-			this.ToolStripStatusLabel2.Size = new System.Drawing.Size(66, 17);
-			this.ToolStripStatusLabel2.Text = "Disconnect";
+			this.ConnectToolStrip.Name = "ConnectToolStrip";
+			this.ConnectToolStrip.Size = new System.Drawing.Size(66, 17);
+			this.ConnectToolStrip.Text = "Disconnect";
 			//
 			//ToolStripStatusLabel3
 			//
@@ -407,11 +407,11 @@ namespace DRADELORTecTerm
 			this.ToolStripStatusLabel3.Size = new System.Drawing.Size(36, 17);
 			this.ToolStripStatusLabel3.Text = "Delay";
 			//
-			//ToolStripStatusLabel4
+			//TimeOutToolStrip
 			//
-			this.ToolStripStatusLabel4.Name = "ToolStripStatusLabel4";
-			this.ToolStripStatusLabel4.Size = new System.Drawing.Size(31, 17);
-			this.ToolStripStatusLabel4.Text = "1000";
+			this.TimeOutToolStrip.Name = "TimeOutToolStrip";
+			this.TimeOutToolStrip.Size = new System.Drawing.Size(31, 17);
+			this.TimeOutToolStrip.Text = "1000";
 			//
 			//toolStripStatusLabel5
 			//

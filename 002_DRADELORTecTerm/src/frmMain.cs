@@ -63,7 +63,7 @@ namespace DRADELORTecTerm
                 InfoAdd(RecBuff);
 
                 //first time response after scan
-                if (RecBuff.Contains(".") && RecBuff.Contains(":") && RecBuff.Contains(":"))
+                if (RecBuff.Contains(".") && RecBuff.Contains(":"))
                 {
                     i = Convert.ToInt32(lbCounterR.Text);
                     i++;
@@ -130,9 +130,9 @@ namespace DRADELORTecTerm
 			btSetting.Enabled = !active;
 
             if (active) {
-                ToolStripStatusLabel2.Text = "Connect";
+                ConnectToolStrip.Text = "Connect";
             } else {
-                ToolStripStatusLabel2.Text = "Disonnect";
+                ConnectToolStrip.Text = "Disonnect";
             }
 		}
 
@@ -216,7 +216,7 @@ namespace DRADELORTecTerm
 			SerialPort1.BaudRate = Ini.Settings.GetInt("BaudRate", 9600);
 
 			SendTimer.Interval = Ini.Settings.GetInt("DTimer", 4000);
-            ToolStripStatusLabel4.Text = SendTimer.Interval.ToString();
+            TimeOutToolStrip.Text = SendTimer.Interval.ToString();
 
 			LoadFileDir = Ini.Settings.GetString("LoadFileDir", AppDir);
 			SaveFileDir = Ini.Settings.GetString("SaveFileDir", AppDir);
@@ -391,7 +391,6 @@ namespace DRADELORTecTerm
 		/// </summary>
 		public bool SendFString_COM(string RData) {
 			bool result = false;
-			result = false;
 			// Old received text and unread bytes are dropped first, so a late reply to an earlier
 			// command is not taken as the answer to this one.
 			ClearComData();
@@ -484,14 +483,14 @@ namespace DRADELORTecTerm
 
 		private void btSetting_Click(object sender, EventArgs e)
 		{            
-            var mcofig = new frmConfig();
-            mcofig.SetComportSetting(SerialPort1);
-            if (mcofig.ShowDialog() == DialogResult.OK) {
-                mcofig.GetComportSettings(ref SerialPort1);
+            var mconfig = new frmConfig();
+            mconfig.SetComportSetting(SerialPort1);
+            if (mconfig.ShowDialog() == DialogResult.OK) {
+                mconfig.GetComportSettings(ref SerialPort1);
 			}
-			if (mcofig != null) {
-                mcofig.Dispose();
-                mcofig = null;
+			if (mconfig != null) {
+                mconfig.Dispose();
+                mconfig = null;
 			}
 		}
 
@@ -499,13 +498,13 @@ namespace DRADELORTecTerm
 		/// Edits SendTimer.Interval, which is the reply timeout, under the menu text "TimeOut -
 		/// Delay".
 		/// </summary>
-		private void SoundItem_Click(object sender, EventArgs e)
+		private void TimeOutItem_Click(object sender, EventArgs e)
 		{            
 			var minput = new frmInput();
             minput.spCommandDelay.Value = SendTimer.Interval;
             if (minput.ShowDialog() == DialogResult.OK) {
                 SendTimer.Interval = (int)minput.spCommandDelay.Value;
-                ToolStripStatusLabel4.Text = SendTimer.Interval.ToString();
+                TimeOutToolStrip.Text = SendTimer.Interval.ToString();
 			}
 			if (minput != null) {
                 minput.Dispose();
@@ -530,17 +529,13 @@ namespace DRADELORTecTerm
         }
 
         internal void PlayAudio() {
-            String audiofile = "";
-            bool audio = false;
-
             if (cbSound.Checked)
             {
                 try
                 {
-                    audiofile = AppDir + "\\Laser.wav";
                     // SND_ASYNC returns at once, so counting and sending do not wait for the sound
                     // to finish. Laser.wav is looked for in the program folder.
-                    audio = PlaySound(audiofile, IntPtr.Zero, PlaySoundFlags.SND_ASYNC);
+                    PlaySound(AppDir + "\\Laser.wav", IntPtr.Zero, PlaySoundFlags.SND_ASYNC);
                 }
                 catch (Exception ex)
                 {
@@ -600,7 +595,7 @@ namespace DRADELORTecTerm
 		/// <summary>
 		/// File.CreateText replaces any existing file.
 		/// </summary>
-		private void WriteListBoxToFile1(string filename)
+		private void WriteListBoxToNewFile(string filename)
         {
             StreamWriter logfile = File.CreateText(filename);
             logfile.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -630,7 +625,7 @@ namespace DRADELORTecTerm
 		/// A missing file leaves the box unchanged. Otherwise each line becomes one entry and the
 		/// first entry is selected.
 		/// </summary>
-		private void GetFileListeEx1(ref ComboBox MyBox, string filename) {
+		private void GetFileListeIfExists(ref ComboBox MyBox, string filename) {
 			if (!File.Exists(filename)) {
                 return;
             }            
@@ -662,7 +657,7 @@ namespace DRADELORTecTerm
 
 		private void GetCommandFile() {
             string filename = LoadFileDir + "\\Command.txt";
-            GetFileListeEx1(ref cbSendBox, filename);
+            GetFileListeIfExists(ref cbSendBox, filename);
         }
         private void btLoadCommands_Click(object sender, EventArgs e)
         {
@@ -670,7 +665,7 @@ namespace DRADELORTecTerm
             OFileDialog1.FileName = "Command.txt";
             if (OFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                GetFileListeEx1(ref cbSendBox, OFileDialog1.FileName);
+                GetFileListeIfExists(ref cbSendBox, OFileDialog1.FileName);
                 LoadFileDir = Path.GetDirectoryName(OFileDialog1.FileName);
             }
         }
@@ -679,7 +674,7 @@ namespace DRADELORTecTerm
 		{
 			SFileDialog1.InitialDirectory = SaveFileDir;
 			if (SFileDialog1.ShowDialog() == DialogResult.OK) {
-				WriteListBoxToFile1(SFileDialog1.FileName);
+				WriteListBoxToNewFile(SFileDialog1.FileName);
                 SaveFileDir = Path.GetDirectoryName(SFileDialog1.FileName);
             }
         }
