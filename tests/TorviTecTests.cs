@@ -68,7 +68,7 @@ namespace MultiPen.Tests
             var form = Start("<app key=\"SendTimeout\" value=\"1234\" />");
             try
             {
-                Assert.Equal("Send Timeout(1234)", Get<ButtonItem>(form, "buttonItem1").Text);
+                Assert.Equal("Send Timeout(1234)", Get<ButtonItem>(form, "btSendTimeout").Text);
                 Assert.Equal(16, Get<Dictionary<int, string>>(form, "MyTagListe").Count);
                 Assert.Equal("14443 - A", Get<Dictionary<int, string>>(form, "MyTagListe")[42]);
                 Assert.Equal(0, Get<ComboBox>(form, "cbConnection").SelectedIndex);
@@ -227,7 +227,7 @@ namespace MultiPen.Tests
                 Reader(form, "btReadNFC");
                 Assert.Equal(new[] { "NFC found", "https://shop.pen-reader.example/nfc/a" }, Lines(form).Skip(Lines(form).Count - 2));
                 Assert.Equal("https://shop.pen-reader.example/nfc/a\n", Rig.ReadLog("open.log").Substring(opened));
-                Click(form, "button2_Click");
+                Click(form, "btNFCBlocks_Click");
                 Assert.Contains("0C 66632F61 fc/a", Lines(form));
             }
             finally { Stop(form); }
@@ -359,8 +359,8 @@ namespace MultiPen.Tests
                 Reader(form, "btSoftwareversion");
                 Assert.Equal("[SNR]:0A1B2C3D [VER]:MultiPen V1.6\r", Lines(form).Last());
                 Rig.OnDialog = d => { ((frmInput)d).spCommandDelay.Value = 1500; return DialogResult.OK; };
-                Click(form, "buttonItem1_Click");
-                Assert.Equal("Send Timeout(1500)", Get<ButtonItem>(form, "buttonItem1").Text);
+                Click(form, "btSendTimeout_Click");
+                Assert.Equal("Send Timeout(1500)", Get<ButtonItem>(form, "btSendTimeout").Text);
                 Rig.OnDialog = d => { ((Form)d).Controls.Find("cbBaudRate", false)[0].Text = "57600"; return DialogResult.OK; };
                 Click(form, "btPortSettings_Click");
                 Assert.Equal(57600, Port(form).BaudRate);
@@ -381,20 +381,20 @@ namespace MultiPen.Tests
                 Click(form, "btSaveList_Click");
                 Assert.Equal(Lines(form), File.ReadAllLines(saved));
                 Get<ListBox>(form, "InfoBox").SelectedIndex = 1;
-                Click(form, "toolStripMenuItem1_Click");
+                Click(form, "CopyItem_Click");
                 Assert.Equal(Lines(form)[1], Clipboard.GetText());
                 Click(form, "InfoItem_Click");
                 Assert.StartsWith("SYRAVO Transponder Technology GmbH", Rig.Messages.Last());
-                Click(form, "buttonItem5_Click");
+                Click(form, "InfoMultiPenItem_Click");
                 Assert.EndsWith("DRADELOR MultiPen 1.5", Rig.Messages.Last());
                 Click(form, "btClearList_Click");
                 Assert.Empty(Lines(form));
-                Click(form, "toolStripMenuItem1_Click");
-                Click(form, "button3_Click_1");
+                Click(form, "CopyItem_Click");
+                Click(form, "btTestWrite_Click");
                 Assert.True(Rig.PumpUntil(() => Lines(form).Count(l => l == "=OK") == 2));
                 Assert.Equal(new[] { "tw 05 01 00000000", "tw 06 01 00000000" }, Lines(form).Where(l => l.StartsWith("tw")));
                 Priv.Call(form, "InfoAdd2", "x");
-                Click(form, "buttonX1_Click");
+                Click(form, "btClearConfigList_Click");
                 Assert.Empty(Lines(form, "InfoBox2"));
             }
             finally { Stop(form); }

@@ -193,7 +193,7 @@ namespace TorviTec
 			}
 		}
 
-		private void toolStripMenuItem1_Click(object sender, EventArgs e)
+		private void CopyItem_Click(object sender, EventArgs e)
 		{
 			if (InfoBox.SelectedItem != null)
 			{
@@ -201,17 +201,17 @@ namespace TorviTec
 			}
 		}
 
-		private void buttonItem5_Click(object sender, EventArgs e)
+		private void InfoMultiPenItem_Click(object sender, EventArgs e)
 		{
 			MessageBox.Show("Sample Devices Ltd\r\nwww.vendor.example\r\n(c)2017 / (13.04.2017 1427)\r\nDRADELOR MultiPen 1.5");
 		}
 
-		private void button2_Click(object sender, EventArgs e)
+		private void btNFCBlocks_Click(object sender, EventArgs e)
 		{
 			// Logs every BlockData entry as block, hex value and its ASCII form.
 			foreach (KeyValuePair<KeyValuePair<string, string>, bool> keyValuePair in myNFCTag.BlockData.ToDictionary((KeyValuePair<string, string> item) => item, (KeyValuePair<string, string> item) => true))
 			{
-				InfoAddEx(keyValuePair.Key.Key.ToString() + " " + keyValuePair.Key.Value.ToString() + " " + myNFCTag.HexToASCII(keyValuePair.Key.Value.ToString()), 1);
+				InfoAddEx(keyValuePair.Key.Key + " " + keyValuePair.Key.Value + " " + myNFCTag.HexToASCII(keyValuePair.Key.Value), 1);
 			}
 		}
 
@@ -530,7 +530,7 @@ namespace TorviTec
 					IsSound = false;
 					EnableButtonEx(false);
 					cbConti.Checked = false;
-					SC(1);
+					SetCursor(1);
 					MultiPenCommand = "nfc1";
 					// Sends "td" first to find a tag. TagString is checked afterwards.
 					SendFString_COM("td", false, 0, true);
@@ -564,23 +564,23 @@ namespace TorviTec
 				finally
 				{
 					// Runs on every path, including the early returns, so buttons are always
-					// re-enabled and SC is reset to 0.
+					// re-enabled and the cursor is reset.
 					EnableButtonEx(true);
-					SC(0);
+					SetCursor(0);
 				}
 			}
 		}
 
-		private void buttonX1_Click(object sender, EventArgs e)
+		private void btClearConfigList_Click(object sender, EventArgs e)
 		{
 			InfoBox2.Items.Clear();
 		}
 
-		private void button3_Click_1(object sender, EventArgs e)
+		private void btTestWrite_Click(object sender, EventArgs e)
 		{
 			tmpNFCBlock = "05";
 			tmpNFCCommand = "0000000000000000";
-			tmpTimer.Enabled = true;
+			NFCWriteTimer.Enabled = true;
 		}
 
 		protected override void Dispose(bool disposing)

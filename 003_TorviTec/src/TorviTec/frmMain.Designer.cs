@@ -20,11 +20,11 @@ namespace TorviTec
             this.cbCheckMemory = new DevComponents.DotNetBar.CheckBoxItem();
             this.cbShowExtra = new DevComponents.DotNetBar.CheckBoxItem();
             this.cbAutoOpenHTML = new DevComponents.DotNetBar.CheckBoxItem();
-            this.buttonItem1 = new DevComponents.DotNetBar.ButtonItem();
+            this.btSendTimeout = new DevComponents.DotNetBar.ButtonItem();
             this.btPortSettings = new DevComponents.DotNetBar.ButtonItem();
             this.buttonItem4 = new DevComponents.DotNetBar.ButtonItem();
             this.InfoItem = new DevComponents.DotNetBar.ButtonItem();
-            this.buttonItem5 = new DevComponents.DotNetBar.ButtonItem();
+            this.InfoMultiPenItem = new DevComponents.DotNetBar.ButtonItem();
             this.groupPanel1 = new DevComponents.DotNetBar.Controls.GroupPanel();
             this.labelX1 = new DevComponents.DotNetBar.LabelX();
             this.cbConnection = new System.Windows.Forms.ComboBox();
@@ -45,11 +45,11 @@ namespace TorviTec
             this.btWriteNFC = new DevComponents.DotNetBar.ButtonX();
             this.cbConti = new System.Windows.Forms.CheckBox();
             this.btSetConfiguration = new DevComponents.DotNetBar.ButtonX();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btNFCBlocks = new System.Windows.Forms.Button();
+            this.btTestWrite = new System.Windows.Forms.Button();
             this.InfoBox = new System.Windows.Forms.ListBox();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.CopyItem = new System.Windows.Forms.ToolStripMenuItem();
             this.btSaveList = new DevComponents.DotNetBar.ButtonX();
             this.btClearList = new DevComponents.DotNetBar.ButtonX();
             this.gPanelConfiguration = new DevComponents.DotNetBar.Controls.GroupPanel();
@@ -89,17 +89,17 @@ namespace TorviTec
             this.btCheckReaderConfig = new DevComponents.DotNetBar.ButtonItem();
             this.InfoBox2 = new System.Windows.Forms.ListBox();
             this.btCloseConfig = new DevComponents.DotNetBar.ButtonX();
-            this.buttonX1 = new DevComponents.DotNetBar.ButtonX();
+            this.btClearConfigList = new DevComponents.DotNetBar.ButtonX();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabel2 = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabel3 = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabel4 = new System.Windows.Forms.ToolStripStatusLabel();
             this.txtSascha = new System.Windows.Forms.ToolStripStatusLabel();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.UhrTimer = new System.Windows.Forms.Timer(this.components);
             this.SendTimer = new System.Windows.Forms.Timer(this.components);
             this.RTimer = new System.Windows.Forms.Timer(this.components);
-            this.tmpTimer = new System.Windows.Forms.Timer(this.components);
+            this.NFCWriteTimer = new System.Windows.Forms.Timer(this.components);
             this.SerialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.SFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.SCSVFileDialog = new System.Windows.Forms.SaveFileDialog();
@@ -134,7 +134,7 @@ namespace TorviTec
             this.cbCheckMemory,
             this.cbShowExtra,
             this.cbAutoOpenHTML,
-            this.buttonItem1,
+            this.btSendTimeout,
             this.btPortSettings});
             this.ConfigItem.Name = "ConfigItem";
             this.ConfigItem.Text = "Config";
@@ -169,11 +169,11 @@ namespace TorviTec
             this.cbAutoOpenHTML.Name = "cbAutoOpenHTML";
             this.cbAutoOpenHTML.Text = "Open NFC web address";
             // 
-            // buttonItem1
+            // btSendTimeout
             // 
-            this.buttonItem1.Name = "buttonItem1";
-            this.buttonItem1.Text = "Send Timeout";
-            this.buttonItem1.Click += new System.EventHandler(this.buttonItem1_Click);
+            this.btSendTimeout.Name = "btSendTimeout";
+            this.btSendTimeout.Text = "Send Timeout";
+            this.btSendTimeout.Click += new System.EventHandler(this.btSendTimeout_Click);
             // 
             // btPortSettings
             // 
@@ -185,7 +185,7 @@ namespace TorviTec
             // 
             this.buttonItem4.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.InfoItem,
-            this.buttonItem5});
+            this.InfoMultiPenItem});
             this.buttonItem4.Name = "buttonItem4";
             this.buttonItem4.Text = "Info";
             // 
@@ -195,11 +195,11 @@ namespace TorviTec
             this.InfoItem.Text = "Info";
             this.InfoItem.Click += new System.EventHandler(this.InfoItem_Click);
             // 
-            // buttonItem5
+            // InfoMultiPenItem
             // 
-            this.buttonItem5.Name = "buttonItem5";
-            this.buttonItem5.Text = "Info MultiPen";
-            this.buttonItem5.Click += new System.EventHandler(this.buttonItem5_Click);
+            this.InfoMultiPenItem.Name = "InfoMultiPenItem";
+            this.InfoMultiPenItem.Text = "Info MultiPen";
+            this.InfoMultiPenItem.Click += new System.EventHandler(this.InfoMultiPenItem_Click);
             // 
             // groupPanel1
             // 
@@ -278,8 +278,8 @@ namespace TorviTec
             this.gPanelInformation.Controls.Add(this.btWriteNFC);
             this.gPanelInformation.Controls.Add(this.cbConti);
             this.gPanelInformation.Controls.Add(this.btSetConfiguration);
-            this.gPanelInformation.Controls.Add(this.button2);
-            this.gPanelInformation.Controls.Add(this.button3);
+            this.gPanelInformation.Controls.Add(this.btNFCBlocks);
+            this.gPanelInformation.Controls.Add(this.btTestWrite);
             this.gPanelInformation.Controls.Add(this.InfoBox);
             this.gPanelInformation.Controls.Add(this.btSaveList);
             this.gPanelInformation.Controls.Add(this.btClearList);
@@ -327,21 +327,21 @@ namespace TorviTec
             this.btSetConfiguration.Text = "Configuration";
             this.btSetConfiguration.Click += new System.EventHandler(this.btSetConfiguration_Click);
             // 
-            // button2
+            // btNFCBlocks
             // 
-            this.button2.Location = new System.Drawing.Point(8, 352);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(72, 24);
-            this.button2.Text = "NFC blocks";
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btNFCBlocks.Location = new System.Drawing.Point(8, 352);
+            this.btNFCBlocks.Name = "btNFCBlocks";
+            this.btNFCBlocks.Size = new System.Drawing.Size(72, 24);
+            this.btNFCBlocks.Text = "NFC blocks";
+            this.btNFCBlocks.Click += new System.EventHandler(this.btNFCBlocks_Click);
             // 
-            // button3
+            // btTestWrite
             // 
-            this.button3.Location = new System.Drawing.Point(86, 352);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(72, 24);
-            this.button3.Text = "Write 05";
-            this.button3.Click += new System.EventHandler(this.button3_Click_1);
+            this.btTestWrite.Location = new System.Drawing.Point(86, 352);
+            this.btTestWrite.Name = "btTestWrite";
+            this.btTestWrite.Size = new System.Drawing.Size(72, 24);
+            this.btTestWrite.Text = "Write 05";
+            this.btTestWrite.Click += new System.EventHandler(this.btTestWrite_Click);
             // 
             // InfoBox
             // 
@@ -354,14 +354,14 @@ namespace TorviTec
             // contextMenuStrip1
             // 
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1});
+            this.CopyItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             // 
-            // toolStripMenuItem1
+            // CopyItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Text = "Copy";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.CopyItem.Name = "CopyItem";
+            this.CopyItem.Text = "Copy";
+            this.CopyItem.Click += new System.EventHandler(this.CopyItem_Click);
             // 
             // btSaveList
             // 
@@ -386,7 +386,7 @@ namespace TorviTec
             this.gPanelConfiguration.Controls.Add(this.explorerBar1);
             this.gPanelConfiguration.Controls.Add(this.InfoBox2);
             this.gPanelConfiguration.Controls.Add(this.btCloseConfig);
-            this.gPanelConfiguration.Controls.Add(this.buttonX1);
+            this.gPanelConfiguration.Controls.Add(this.btClearConfigList);
             this.gPanelConfiguration.Location = new System.Drawing.Point(8, 120);
             this.gPanelConfiguration.Name = "gPanelConfiguration";
             this.gPanelConfiguration.Size = new System.Drawing.Size(899, 410);
@@ -554,13 +554,13 @@ namespace TorviTec
             this.btCloseConfig.Text = "Close Configuration";
             this.btCloseConfig.Click += new System.EventHandler(this.btCloseConfig_Click);
             // 
-            // buttonX1
+            // btClearConfigList
             // 
-            this.buttonX1.Location = new System.Drawing.Point(791, 376);
-            this.buttonX1.Name = "buttonX1";
-            this.buttonX1.Size = new System.Drawing.Size(100, 26);
-            this.buttonX1.Text = "Clear List";
-            this.buttonX1.Click += new System.EventHandler(this.buttonX1_Click);
+            this.btClearConfigList.Location = new System.Drawing.Point(791, 376);
+            this.btClearConfigList.Name = "btClearConfigList";
+            this.btClearConfigList.Size = new System.Drawing.Size(100, 26);
+            this.btClearConfigList.Text = "Clear List";
+            this.btClearConfigList.Click += new System.EventHandler(this.btClearConfigList_Click);
             // 
             // statusStrip1
             // 
@@ -581,14 +581,14 @@ namespace TorviTec
             // 
             // timers
             // 
-            this.timer1.Interval = 1000;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.UhrTimer.Interval = 1000;
+            this.UhrTimer.Tick += new System.EventHandler(this.UhrTimer_Tick);
             this.SendTimer.Interval = 2000;
             this.SendTimer.Tick += new System.EventHandler(this.SendTimer_Tick);
             this.RTimer.Interval = 3000;
             this.RTimer.Tick += new System.EventHandler(this.RTimer_Tick);
-            this.tmpTimer.Interval = 100;
-            this.tmpTimer.Tick += new System.EventHandler(this.tmpTimer_Tick);
+            this.NFCWriteTimer.Interval = 100;
+            this.NFCWriteTimer.Tick += new System.EventHandler(this.NFCWriteTimer_Tick);
             // 
             // SerialPort1
             // 

@@ -27,7 +27,7 @@ namespace TorviTec
         /// <summary>
         /// 0 restores the default cursor and 1 shows the wait cursor; other values leave it as is.
         /// </summary>
-        public void SC(int Index)
+        public void SetCursor(int Index)
         {
             if (Index == 0)
             {
@@ -78,7 +78,7 @@ namespace TorviTec
                     {
                         case 1: //Get Tag / Transponder
                             MultiPenCommand = "td";
-                            SC(1);
+                            SetCursor(1);
                             EnableButtonEx(false);
 
                             //Send Command to DL
@@ -104,7 +104,7 @@ namespace TorviTec
                             DialogResult result1 = MessageBox.Show("Do you want to erase the Transponder-List ?", "Erase Memory", MessageBoxButtons.YesNo);
                             if (result1 == DialogResult.Yes)
                             {
-                                SC(1);
+                                SetCursor(1);
                                 SendFString_COM("me", false, 0, true);
                             }
                             break;
@@ -113,7 +113,7 @@ namespace TorviTec
 
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
                             SendFString_COM("ms", false, 0, true);
                             break;
                         case 5: //Get Softwareversion
@@ -121,7 +121,7 @@ namespace TorviTec
 
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
                             SendFString_COM("sv", false, 0, true);
                             break;
                         case 6: //Set Time
@@ -129,7 +129,7 @@ namespace TorviTec
 
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
                             SendFString_COM("st " + GetTimeStr(), false, 0, true);
                             break;
                         case 7: //Set Date
@@ -137,7 +137,7 @@ namespace TorviTec
 
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
                             SendFString_COM("sd " + GetDateStr(), false, 0, true);
                             break;
 
@@ -146,14 +146,14 @@ namespace TorviTec
 
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
                             SendFString_COM("mr", false, 0, true);
                             break;
                         case 9: //Read NFC
                             IsSound = false;
                             EnableButtonEx(false);
                             cbConti.Checked = false;
-                            SC(1);
+                            SetCursor(1);
 
                             // Two steps. "td" runs with MultiPenCommand "nfc1" so ComRec stores
                             // the tag ID, then TagString decides whether the block read follows.
@@ -199,7 +199,7 @@ namespace TorviTec
                             EnableButtonEx(false);
                             cbConti.Checked = false;
 
-                            SC(1);
+                            SetCursor(1);
 
                             MultiPenCommand = "nfc1";
                             SendFString_COM("td", false, 0, true);
@@ -231,7 +231,7 @@ namespace TorviTec
                     // between rounds. While repeating, each round waits 100 ms.
                     if (cbConti.Checked)
                     {
-                        Delay(Convert.ToInt32(100));
+                        Delay(100);
                     }
 
                 } while (cbConti.Checked);
@@ -239,7 +239,7 @@ namespace TorviTec
             finally
             {
                 EnableButtonEx(true);
-                SC(0);
+                SetCursor(0);
             }
         }
 
@@ -275,13 +275,13 @@ namespace TorviTec
 
         /// <summary>
         /// Only stores the payload and start block and starts the one-shot timer; the "tw" commands
-        /// are sent from tmpTimer_Tick.
+        /// are sent from NFCWriteTimer_Tick.
         /// </summary>
         private void myNFCWriteData(object sender, string Data, string Blocknr, string Blocklength)
         {
             tmpNFCCommand = Data;
             tmpNFCBlock = Blocknr;
-            tmpTimer.Enabled = true;
+            NFCWriteTimer.Enabled = true;
         }
 
         private void SendDataToNFC(String nfcdata)
@@ -390,14 +390,14 @@ namespace TorviTec
         /// SendTimeout is kept as a string and must hold an integer, since Convert.ToInt32 parses
         /// it for the spinner.
         /// </summary>
-        private void buttonItem1_Click(object sender, EventArgs e)
+        private void btSendTimeout_Click(object sender, EventArgs e)
         {
             frmInput MyForm = new frmInput();
             MyForm.spCommandDelay.Value = Convert.ToInt32(SendTimeout);
             if (MyForm.ShowDialog(this) == DialogResult.OK)
             {
                 SendTimeout = MyForm.spCommandDelay.Value.ToString();
-                buttonItem1.Text = "Send Timeout(" + SendTimeout + ")";
+                btSendTimeout.Text = "Send Timeout(" + SendTimeout + ")";
             }
             if (MyForm != null)
             {
@@ -473,8 +473,6 @@ namespace TorviTec
                     {
                         String MyPoint = scanline.Substring(0, sIndex);
                         scanline = scanline.Remove(0, (sIndex + 1));
-
-                        MyPoint.TrimEnd('\r');
 
                         if (!String.IsNullOrEmpty(MyPoint))
                         {
@@ -732,9 +730,9 @@ namespace TorviTec
         /// Runs from the timer tick, after the myNFCTag callback that supplied the data has
         /// returned. The timer is stopped first so the write runs once per callback.
         /// </summary>
-        private void tmpTimer_Tick(object sender, EventArgs e)
+        private void NFCWriteTimer_Tick(object sender, EventArgs e)
         {
-            tmpTimer.Enabled = false;
+            NFCWriteTimer.Enabled = false;
             // Send the next Command
             String nfcString = String.Empty;
             int start = 0;
@@ -825,13 +823,13 @@ namespace TorviTec
             {
                 // Ports matched by CheckSPP get the 'SPP' mark in MyComText, and each entry ends
                 // with CR.
-                if (CheckSPP(names[i].ToString().Trim()))
+                if (CheckSPP(names[i].Trim()))
                 {
-                    MyComText = MyComText + names[i].ToString() + "'SPP'" + "\r";
+                    MyComText = MyComText + names[i] + "'SPP'" + "\r";
                 }
                 else
                 {
-                    MyComText = MyComText + names[i].ToString() + "\r";
+                    MyComText = MyComText + names[i] + "\r";
                 }
             }
         }
@@ -846,7 +844,7 @@ namespace TorviTec
             MyComText = string.Empty;
             for (int i = 0; i <= names.Count - 1; i++)
             {
-                MyComText = MyComText + names[i].ToString() + "\r";
+                MyComText = MyComText + names[i] + "\r";
             }
 
             comport = names.ToArray();
@@ -1362,11 +1360,11 @@ namespace TorviTec
                     SendFString_COM(MultiPenCommand, false, 0, cbEnter.Checked);
                 }
                 cbConti.Checked = false;
-                SC(1);
+                SetCursor(1);
             }
             finally
             {
-                SC(0);
+                SetCursor(0);
             }
         }
 
@@ -1381,18 +1379,18 @@ namespace TorviTec
 
         private void btPortSettings_Click(object sender, EventArgs e)
         {
-            frmConfig Form = new frmConfig(this);
-            Form.SetComportSetting(SerialPort1);
-            if (Form.ShowDialog() == DialogResult.OK)
+            frmConfig frmConfigData = new frmConfig(this);
+            frmConfigData.SetComportSetting(SerialPort1);
+            if (frmConfigData.ShowDialog() == DialogResult.OK)
             {
                 // Settings are copied back into SerialPort1 only when the dialog returns OK.
-                Form.GetComportSettings(ref SerialPort1);
+                frmConfigData.GetComportSettings(ref SerialPort1);
             }
 
-            if (Form != null)
+            if (frmConfigData != null)
             {
-                Form.Dispose();
-                Form = null;
+                frmConfigData.Dispose();
+                frmConfigData = null;
             }
         }
     }

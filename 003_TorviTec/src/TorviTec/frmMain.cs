@@ -52,7 +52,7 @@ namespace TorviTec
         internal DevComponents.DotNetBar.StyleManager styleManager1;
         DevComponents.DotNetBar.Controls.GroupPanel gPanelInformation;
         DevComponents.DotNetBar.Layout.LayoutSpacerItem layoutSpacerItem1;
-        System.Windows.Forms.Timer timer1;
+        System.Windows.Forms.Timer UhrTimer;
         System.Windows.Forms.StatusStrip statusStrip1;
         System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
         System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel2;
@@ -87,14 +87,14 @@ namespace TorviTec
         DevComponents.Editors.ComboItem comboItem6;
         DevComponents.Editors.ComboItem comboItem7;
         DevComponents.Editors.ComboItem comboItem8;
-        DevComponents.DotNetBar.ButtonItem buttonItem1;
+        DevComponents.DotNetBar.ButtonItem btSendTimeout;
         DevComponents.DotNetBar.ButtonX btLastTransponder;
         System.IO.Ports.SerialPort SerialPort1;
         System.Windows.Forms.Timer SendTimer;
         DevComponents.DotNetBar.CheckBoxItem cbFrage;
         DevComponents.DotNetBar.CheckBoxItem cbExtra;
         DevComponents.DotNetBar.CheckBoxItem cbCheckMemory;
-        System.Windows.Forms.Timer tmpTimer;
+        System.Windows.Forms.Timer NFCWriteTimer;
         System.Windows.Forms.Button button1;
         System.Windows.Forms.Timer RTimer;
         System.Windows.Forms.ToolStripStatusLabel txtSascha;
@@ -152,9 +152,9 @@ namespace TorviTec
         }
         private int BlockAnzahl;
         System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-        System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        DevComponents.DotNetBar.ButtonItem buttonItem5;
-        System.Windows.Forms.Button button2;
+        System.Windows.Forms.ToolStripMenuItem CopyItem;
+        DevComponents.DotNetBar.ButtonItem InfoMultiPenItem;
+        System.Windows.Forms.Button btNFCBlocks;
         DevComponents.DotNetBar.CheckBoxItem cbFont;
         string AppDir = string.Empty;
         string SaveFileDir = string.Empty;
@@ -192,11 +192,11 @@ namespace TorviTec
         DevComponents.DotNetBar.ButtonItem btCheckReaderConfig;
         DevComponents.DotNetBar.ButtonX btWriteNFC;
         DevComponents.DotNetBar.ExplorerBar explorerBar5;
-        DevComponents.DotNetBar.ButtonX buttonX1;
+        DevComponents.DotNetBar.ButtonX btClearConfigList;
 
         DevComponents.DotNetBar.CheckBoxItem cbAutoOpenHTML;
         DevComponents.DotNetBar.CheckBoxItem cbDisplayOffReading;
-        System.Windows.Forms.Button button3;
+        System.Windows.Forms.Button btTestWrite;
         internal System.Windows.Forms.PictureBox PictureBox1;
         #endregion
         #region TimeDate
@@ -305,13 +305,11 @@ namespace TorviTec
         {
             // Follows the current culture's short time pattern. The date below, by contrast,
             // always uses the fixed pattern "dd.MM.yy".
-            string TimeNow = System.DateTime.Now.ToShortTimeString();
-            return TimeNow;
+            return System.DateTime.Now.ToShortTimeString();
         }
         private string GetDateStr()
         {
-            string DateStrn = System.DateTime.Now.ToString("dd.MM.yy");
-            return DateStrn;
+            return System.DateTime.Now.ToString("dd.MM.yy");
         }
         private string GetTimeDate()
         {
@@ -319,11 +317,10 @@ namespace TorviTec
             // are removed, so a 24-hour culture turns 14:05:09 into "140509", followed by six
             // digits of day, month and two-digit year. Any other separator or an AM/PM marker
             // stays in the result.
-            string result = (System.DateTime.Now.ToLongTimeString() + System.DateTime.Now.ToString("dd.MM.yy")).Replace(":", "").Replace(".", "");
-            return result;
+            return (System.DateTime.Now.ToLongTimeString() + System.DateTime.Now.ToString("dd.MM.yy")).Replace(":", "").Replace(".", "");
         }
 
-        private void timer1_Tick(object sender, System.EventArgs e)
+        private void UhrTimer_Tick(object sender, System.EventArgs e)
         {
             // Assumes statusStrip1 holds at least four items. Item 1 shows the reader state and
             // item 3 the clock.
@@ -336,7 +333,7 @@ namespace TorviTec
         {
             // AppDir is set before ReadIni and LoadTagList because SaveFileDir defaults to it and
             // the tag list path is built from it.
-            timer1.Enabled = true;
+            UhrTimer.Enabled = true;
             this.AddEvent();
             this.AppDir = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
             this.ReadIni();
@@ -395,7 +392,7 @@ namespace TorviTec
             // is closed. Clearing SendTimer also ends any wait loop in SendFString_COM.
             SendTimer.Enabled = false;
             this.cbConti.Checked = false;
-            this.timer1.Enabled = false;
+            this.UhrTimer.Enabled = false;
             this.RTimer.Enabled = false;
             // The port part of the current selection is stored, so the next start can select it
             // again through SetPortValue.
@@ -543,7 +540,7 @@ namespace TorviTec
                 {
                     this.SendTimeout = "3000";
                 }
-                this.buttonItem1.Text = "Send Timeout(" + this.SendTimeout + ")";
+                this.btSendTimeout.Text = "Send Timeout(" + this.SendTimeout + ")";
                 this.cbExtra.Checked = Ini.Settings.GetBool("Check End CR", true);
                 this.cbCheckMemory.Checked = Ini.Settings.GetBool("CheckMemoryStatus", false);
                 this.cbShowExtra.Checked = Ini.Settings.GetBool("ShowExtra", false);
@@ -575,7 +572,7 @@ namespace TorviTec
                 {
                     this.SendTimeout = "3000";
                 }
-                this.buttonItem1.Text = "Send Timeout(" + this.SendTimeout + ")";
+                this.btSendTimeout.Text = "Send Timeout(" + this.SendTimeout + ")";
                 this.cbExtra.Checked = true;
                 this.cbCheckMemory.Checked = false;
                 this.cbShowExtra.Checked = false;
@@ -710,9 +707,9 @@ namespace TorviTec
         {
             // If TickCount + MS passes Int32.MaxValue the target wraps negative and the loop ends
             // at once. Callers' events run during the wait through DoEvents.
-            int TickCount = Environment.TickCount + MS;
+            int EndTick = Environment.TickCount + MS;
 
-            while (Environment.TickCount < TickCount)
+            while (Environment.TickCount < EndTick)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -849,9 +846,9 @@ namespace TorviTec
         {
             try
             {
-                // The finally block makes the SC(0) call run on every exit from this handler,
-                // including an exception.
-                this.SC(1);
+                // The finally block makes the SetCursor(0) call run on every exit from this
+                // handler, including an exception.
+                this.SetCursor(1);
                 // The mode flags are reset on every toggle, so state from an earlier connection
                 // never carries over.
                 this.IsNoCheck = false;
@@ -881,7 +878,7 @@ namespace TorviTec
                     // SendTimeout is stored as a string, so a non-numeric ini value throws here,
                     // and this method has no catch to stop it.
                     this.SendTimer.Interval = Convert.ToInt32(this.SendTimeout);
-                    this.InfoAddEx(this.buttonItem1.Text, this.InfoCommand);
+                    this.InfoAddEx(this.btSendTimeout.Text, this.InfoCommand);
                     try
                     {
                         this.InfoAddEx("Connect:" + this.SerialPort1.PortName, this.InfoCommand);
@@ -931,7 +928,7 @@ namespace TorviTec
             }
             finally
             {
-                this.SC(0);
+                this.SetCursor(0);
             }
         }
         /// <summary>
