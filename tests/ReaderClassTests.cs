@@ -57,7 +57,7 @@ namespace MultiPen.Tests
                 Assert.Equal(tag.Key, reader.GetLastTransponderTyp);
             }
             Assert.Equal("D899", reader.HDXCRC);
-            Assert.Matches("^[0-9A-F]{8}$", Priv.Get<string>(reader, "Hitag2UID1"));
+            Assert.Matches("^[0-9A-F]{8}$", Priv.Get<string>(reader, "Hitag2Challenge"));
             Assert.True(reader.CheckTransponderTyp());
             Assert.Equal(1, reader.GetLastTransponderTyp);
             reader.Active = false;

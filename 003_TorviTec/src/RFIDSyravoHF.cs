@@ -338,7 +338,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 						}
 					catch (Exception e)
 						{
-						fLastException = e.Message.ToString();
+						fLastException = e.Message;
 						SetSerialPortInfo(fLastException);
 						return;
 						}
@@ -354,7 +354,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 						}
 					catch (Exception e)
 						{
-						fLastException = e.Message.ToString();
+						fLastException = e.Message;
 						SetSerialPortInfo(fLastException);
 						return;
 						}
@@ -724,14 +724,12 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 
 		private byte[] ASCIIToByteArray(string str)
 			{
-			System.Text.Encoding Encoding = System.Text.Encoding.ASCII;
-			return Encoding.GetBytes(str);
+			return Encoding.ASCII.GetBytes(str);
 			}
 
 		public string ByteArrayToASCII(byte[] arr)
 			{
-			System.Text.Encoding Encoding = System.Text.Encoding.ASCII;
-			return Encoding.GetString(arr, 0, arr.Length);
+			return Encoding.ASCII.GetString(arr, 0, arr.Length);
 			}
 
 		public void ClearStringArray(ref string[] src)
@@ -748,7 +746,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 			int i;
 			for (i = src.GetLowerBound(0); i <= src.GetUpperBound(0); i++)
 				{
-				src[i] = (char)ControlChars.NullChar;
+				src[i] = ControlChars.NullChar;
 				}
 			}
 
@@ -767,9 +765,9 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 		public string GetInverted(string Data)
 			{
 			string myRet = string.Empty;
-			for (int i = Data.Length - 1; i >= 0; i += -1)
+			for (int i = Data.Length - 1; i >= 0; i--)
 				{
-				myRet = myRet + Data[i].ToString();
+				myRet = myRet + Data[i];
 				}
 			return myRet;
 			}
@@ -791,7 +789,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 		public string GetByteDataBufferToHexInverted(byte[] Src, int BStart, int BStop)
 			{
 			string mystr = string.Empty;
-			for (int i = BStop; i >= BStart; i += -1)
+			for (int i = BStop; i >= BStart; i--)
 				{
 				mystr = mystr + Src[i].ToString("X2");
 				}
@@ -830,7 +828,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 			// A trailing odd digit is ignored: "414" gives "A".
 			for (int i = 0; i <= Input.Length - 2; i += 2)
 				{
-				sb.Append(Convert.ToChar(Convert.ToByte(Input.Substring(i, 2), 16)).ToString());
+				sb.Append(Convert.ToChar(Convert.ToByte(Input.Substring(i, 2), 16)));
 				}
 			return sb.ToString();
 			}
@@ -849,13 +847,13 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 		public byte[] HexToByteArray(string input)
 			{
 			byte[] result;
-			int cas = 0;
+			int index = 0;
 			// Needs an even number of digits; with an odd count the last Substring throws.
 			result = new byte[input.Length / 2];
 			for (int i = 0; i <= input.Length - 1; i += 2)
 				{
-				result[cas] = Convert.ToByte(input.Substring(i, 2).ToString(), 16);
-				cas += 1;
+				result[index] = Convert.ToByte(input.Substring(i, 2), 16);
+				index += 1;
 				}
 			return result;
 			}
@@ -872,9 +870,7 @@ public class RFIDSyravoHF : System.Windows.Forms.Form
 
 		public byte[] GetASCIIByte(string src)
 			{
-			System.Text.Encoding Encoding = System.Text.Encoding.ASCII;
-			byte[] Buff = Encoding.GetBytes(src);
-			return Buff;
+			return Encoding.ASCII.GetBytes(src);
 			}
 
 		public byte[] GetASCIIByteFix(string src)

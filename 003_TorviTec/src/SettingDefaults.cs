@@ -1,6 +1,6 @@
 public class SettingKeys
     {
-    public const string Key1 = "Firma";
+    public const string Firma = "Firma";
     }
 
 /// <summary>
@@ -16,7 +16,7 @@ public class SettingDefaults
 
     public static string[,] Values = new string[,]
     {
-            {SettingKeys.Key1,
+            {SettingKeys.Firma,
             "Example Company Ltd"
 			},
             };

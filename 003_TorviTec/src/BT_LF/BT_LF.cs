@@ -39,7 +39,7 @@ namespace BT_LF
         int fSystemDelay = 100;
         string HitagUID = "";
         string Hitag2UID = "";
-        string Hitag2UID1 = "";
+        string Hitag2Challenge = "";
         string fLastException = "";
         string fErrorReceived = "";
         string fPinInfo = "";
@@ -246,7 +246,7 @@ namespace BT_LF
                     }
                     catch(Exception ex)
                     {
-                        fLastException = ex.Message.ToString();
+                        fLastException = ex.Message;
                     }
                 }
                 else
@@ -257,7 +257,7 @@ namespace BT_LF
                     }
                     catch (Exception ex)
                     {
-                        fLastException = ex.Message.ToString();
+                        fLastException = ex.Message;
                     }
                 }
             }
@@ -478,7 +478,7 @@ namespace BT_LF
                             s = RecBuff.Substring(pos, 8);
                             // Accepts the reply only when the 8 characters after its first space
                             // equal one of the two values captured from the h2ap reply.
-                            if ((s == Hitag2UID) || (s == Hitag2UID1))
+                            if ((s == Hitag2UID) || (s == Hitag2Challenge))
                             {
                                 fTagString = s;
                                 SetTransponderInfo(fTagType, fTagString);
@@ -714,7 +714,7 @@ namespace BT_LF
             }
             catch(Exception ex)
             {
-                fLastException = ex.Message.ToString();
+                fLastException = ex.Message;
             }
         }
 
@@ -1240,8 +1240,7 @@ namespace BT_LF
         /// </summary>
         public string SelectTag(int TagType)
         {
-            string fRValue = "";
-            fRValue = "- 99";
+            string fRValue = "- 99";
             // Reset before anything is sent, so a failed select leaves IsTagSelect false but
             // fTagType set to the type that was tried.
             fIsTagSelect = false;
@@ -1340,7 +1339,7 @@ namespace BT_LF
                             if(fTagString.Length >= 19)
                             {
                                 Hitag2UID = fTagString.Substring(2, 8);
-                                Hitag2UID1 = fTagString.Substring(11, 8);
+                                Hitag2Challenge = fTagString.Substring(11, 8);
                             }          
                             TLMCommand = 5;
                             //authenticiert reader/tag, hiermit
@@ -1403,8 +1402,7 @@ namespace BT_LF
         }
         public string ChangeHitag2Password(string OldPassword, string NewPassword)
         {
-            string fRValue = null;
-            fRValue = "";
+            string fRValue = "";
 
             if (OldPassword.Length != 8)
             {                 
@@ -1436,10 +1434,9 @@ namespace BT_LF
         }
         public string ChangeTitanPassword(string OldPassword, string NewPassword)
         {
-            string fRValue = null;
+            string fRValue = "";
             string sTitanPassword = null;
             string sNewTitanPassword = null;
-            fRValue = "";
             
             
            
@@ -1478,7 +1475,6 @@ namespace BT_LF
         /// </summary>
         public string ByteArrayToASCII(byte[] arr)
         {
-            string sText = string.Empty;
             ASCIIEncoding asciiEncoding = new ASCIIEncoding();
 
             return asciiEncoding.GetString(arr, 0, arr.Length);
@@ -1563,10 +1559,8 @@ namespace BT_LF
         /// </summary>
         public string ASCIIToHex(string Input)
         {
-            string Output = string.Empty;
             StringBuilder Tmp = new StringBuilder();
-            string InputString = Input;
-            foreach (char c in InputString)
+            foreach (char c in Input)
             {
                 Tmp.Append(Convert.ToInt32(c).ToString("X2"));
             }
@@ -1576,15 +1570,13 @@ namespace BT_LF
 
         public string HexToASCII(string Input)
         {
-            string Output = string.Empty;
             StringBuilder Tmp = new StringBuilder();
-            string Where = Input;
 
             // Reads whole pairs only, so a trailing odd digit is dropped. A 5-digit input yields
             // two characters.
-            for (int a = 0; a <= Where.Length - 2; a = a + 2)
+            for (int a = 0; a <= Input.Length - 2; a = a + 2)
             {
-                Tmp.Append(Convert.ToChar(Convert.ToByte(Where.Substring(a, 2), 16))).ToString();
+                Tmp.Append(Convert.ToChar(Convert.ToByte(Input.Substring(a, 2), 16)));
 
             }
             return Tmp.ToString();
@@ -1605,11 +1597,11 @@ namespace BT_LF
             c = new byte[input.Length / 2];
             for (int i = 0; i <= input.Length - 1; i = i + 2)
             {
-                c[j] = Convert.ToByte(input.Substring(i, 2).ToString(), 16);
+                c[j] = Convert.ToByte(input.Substring(i, 2), 16);
                 j++;
 
             }
-            return (byte[])(c);
+            return c;
         }
         public string ByteToHex(byte[] src)
         {
@@ -1645,11 +1637,7 @@ namespace BT_LF
         }
         public char[] GetASCIIChar(string src)
         {
-            char[] loRet = new char[src.Length];
-
-            loRet = src.ToCharArray();
-
-            return loRet;
+            return src.ToCharArray();
         }
         /// <summary>
         /// Also accepts '\n', and an empty string returns true.
@@ -1722,8 +1710,8 @@ namespace BT_LF
         {
             //use this instead of Thread.Sleep(MS), calling Application.DoEvents()
             //while processing delay
-            int Start = System.Environment.TickCount + MS;
-            while (System.Environment.TickCount < Start)
+            int End = System.Environment.TickCount + MS;
+            while (System.Environment.TickCount < End)
             {
                 Application.DoEvents();
             }
@@ -1778,16 +1766,16 @@ namespace BT_LF
         /// </summary>
         private void SerialPort1_DataReceived_org_ex(object sender, SerialDataReceivedEventArgs e)
         {          
-            string a = SerialPort1.ReadExisting();            
-            if (!string.IsNullOrEmpty(a))
+            string data = SerialPort1.ReadExisting();            
+            if (!string.IsNullOrEmpty(data))
             {
                 // Text from the first NUL onward is dropped from this read.
-                if (a.IndexOf(ControlChars.NullChar) > -1)
+                if (data.IndexOf(ControlChars.NullChar) > -1)
                 {
-                    a = a.Substring(0, a.IndexOf(ControlChars.NullChar));
+                    data = data.Substring(0, data.IndexOf(ControlChars.NullChar));
                 }
                                 
-                sb_scanlist.Append(a);
+                sb_scanlist.Append(data);
                 // Data whose last character is not a CR stays buffered until a later read ends in
                 // one.
                 if(sb_scanlist.ToString().EndsWith("\r"))
@@ -1806,7 +1794,7 @@ namespace BT_LF
             {
                 // Every CR becomes NUL and trailing NULs are trimmed, so only a reply that ends in
                 // CR loses its terminator.
-                scanline = scanline.Replace(ControlChars.Cr, (char)0);                                
+                scanline = scanline.Replace(ControlChars.Cr, ControlChars.NullChar);                                
                 scanline = scanline.TrimEnd(ControlChars.NullChar);
                 if (scanline.Length > 0)
                 {
@@ -1928,7 +1916,6 @@ namespace BT_LF
             DelayTimer.Enabled = false;
             Active=false;
             PowerTimer.Enabled = false;
-            Active = false;
             SerialPort1.Dispose();
             DelayTimer.Dispose();
             SerialPort1 = null;
