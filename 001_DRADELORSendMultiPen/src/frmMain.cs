@@ -1369,13 +1369,14 @@ namespace DRADELORSendMultiPen
 
                 // A version reply is recognised by its "[SNR]" marker. The test read is sent only
                 // when IsSonder is set, which cbConnect_CheckedChanged does after opening the
-                // port, so a manual version request does not trigger it.
+                // port. It is cleared here, so no later version reply triggers it again.
                 if (RecBuff.Contains("[SNR]"))
                 {
                     VersionNr = TagString;
                     lbVersion.Text = VersionNr;
                     if (IsSonder)
                     {
+                        IsSonder = false;
                         SerialPort1.Write("td\r");                  // test read, verifying Communication and change Baute
                         IsNoCheck = true;
                     }
